@@ -1219,7 +1219,7 @@ namespace freqset
         }
         private void ATT2_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (Get_ATT2_CtrVal() >= 0 && Get_ATT2_CtrVal() <= 128)
+            if (Get_ATT2_CtrVal() >= 0 && Get_ATT2_CtrVal() <= 31.50)
             {
                 ATT2_CtrVal = Get_ATT2_CtrVal();
 

@@ -158,6 +158,8 @@ namespace freqset
             while (FileLen == 1024)
             {
                 FileLen = d.Read(SendBuff, 0, 1024);
+                if (FileLen == 0) break;//文件已读完
+                Array.Clear(SendBuff, FileLen, 1024 - FileLen);//最后一包补0，不带上一包数据
                 if (SendIndex == 128) SendIndex = 0;
                 Senbytes += 1;
                 SenData(SendBuff, (byte)SendIndex);
