@@ -114,6 +114,23 @@ namespace freqset
         {
             InitializeComponent();
             Initmenucontex();
+            TXStartFreq.ContextMenu = contextMenu;
+            TXStartPower.ContextMenu = contextMenu;
+            TXStopFreq.ContextMenu = contextMenu;
+            TXStopPower.ContextMenu = contextMenu;
+            TXStepFreq.ContextMenu = contextMenu;
+            TXStepPower.ContextMenu = contextMenu;
+            RXStartFreq.ContextMenu = contextMenu;
+            RXStartPower.ContextMenu = contextMenu;
+            RXStopFreq.ContextMenu = contextMenu;
+            RXStopPower.ContextMenu = contextMenu;
+            RXStepFreq.ContextMenu = contextMenu;
+            RXStepPower.ContextMenu = contextMenu;
+            TXtestFreq.ContextMenu = contextMenu;
+            TXtestPower.ContextMenu = contextMenu;
+            TXtestATT.ContextMenu = contextMenu;
+            RXtestFreq.ContextMenu = contextMenu;
+            RXtestPower.ContextMenu = contextMenu;
             com_init();
             TXoutInfoWindow = new Window13();
         }
@@ -181,20 +198,55 @@ namespace freqset
                     MessageBox.Show("这个框框不支持改变步进哦！");
                     break;
                 case 1:
+                    TXSetTXStartFreqstep();
                     break;
                 case 2:
+                    TXStartPower_step_Set();
                     break;
                 case 3:
+                    TXSetTXStopFreqstep();
                     break;
                 case 4:
+                    TXStopPower_step_Set();
                     break;
                 case 5:
+                    TXSetTXStepFreqstep();
                     break;
                 case 6:
+                    TXStepPower_step_Set();
                     break;
                 case 7:
+                    RXSetRXStartFreqstep();
                     break;
                 case 8:
+                    RXStartPower_step_Set();
+                    break;
+                case 9:
+                    RXSetRXStopFreqstep();
+                    break;
+                case 10:
+                    RXStopPower_step_Set();
+                    break;
+                case 11:
+                    RXSetRXStepFreqstep();
+                    break;
+                case 12:
+                    RXStepPower_step_Set();
+                    break;
+                case 13:
+                    RXSetTXtestFreqstep();
+                    break;
+                case 14:
+                    TXtestPower_step_Set();
+                    break;
+                case 15:
+                    TXtestATT_step_Set();
+                    break;
+                case 16:
+                    RXSetRXtestFreqstep();
+                    break;
+                case 17:
+                    RXtestPower_step_Set();
                     break;
                 default:
                     MessageBox.Show("这个框框不支持改变步进哦！");
@@ -2154,7 +2206,7 @@ namespace freqset
         {
             if (TXCalOutInfo.IsChecked == true)
             {
-                if (TXoutInfoWindow.Visibility == Visibility.Hidden)
+                if (TXoutInfoWindow.Visibility != Visibility.Visible)
                 {
                     TXoutInfoWindow.Show();
                 }
