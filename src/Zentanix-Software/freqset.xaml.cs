@@ -276,9 +276,9 @@ namespace freqset
                 }
                 if (e.Key == Key.Return)
                 {
-                    if (GetFrequency() >= 1.25E+10M && GetFrequency() <= 2E+10M)
+                    if (GetFrequency() >= 1.25E+9M && GetFrequency() <= 2E+10M)
                     {
-                        Frequency = GetFrequency() - 1.05E+9M;
+                        Frequency = GetFrequency();
                         RefresFreqDisplay();
                         setCenterFreq_FREQATTL();
                     }
@@ -397,7 +397,7 @@ namespace freqset
                 if ((GetFrequency() + FrequencyStep * (e.Delta / 120) <= 20000000000) &&
                     (GetFrequency() + FrequencyStep * (e.Delta / 120) >= 1.25E9M))
                 {
-                    Frequency = GetFrequency() + FrequencyStep * (e.Delta / 120) - 1.05E+9M;
+                    Frequency = GetFrequency() + FrequencyStep * (e.Delta / 120);
                     RefresFreqDisplay();
                     setCenterFreq_FREQATTL();
                 }
@@ -467,7 +467,7 @@ namespace freqset
                     double lll = 0;
                     try
                     {
-                        switch (currten_FRQUnit)
+                        switch (CurrentFREQunit1)
                         {
                             case FREQUNIT.Hz:
                                 lll = Convert.ToDouble(val.Trim());
@@ -505,7 +505,7 @@ namespace freqset
         private void setFrequency2step()
         {
             inputbox Input = new inputbox();
-            switch (CurrentFREQunit1)
+            switch (CurrentFREQunit2)
             {
                 case FREQUNIT.Hz:
                     Input.messageinfo = "Please input frequency：HZ";
@@ -540,7 +540,7 @@ namespace freqset
                     else
                     {
                         double lll = 0;
-                        switch (currten_FRQUnit)
+                        switch (CurrentFREQunit2)
                         {
                             case FREQUNIT.Hz:
                                 lll = Convert.ToInt64(val.Trim());

@@ -27,7 +27,7 @@ namespace freqset
                 double tmp = Convert.ToDouble(delay2.Text);
                 switch (CurrentDELAYunit2)
                 {
-                    case DELAYUNIT.uS:
+                    case DELAYUNIT.us:
                         tmp *= 1000;
                         Delay2 = (int)tmp;
                         break;
@@ -65,7 +65,7 @@ namespace freqset
                 if ((Delay2 + Delay2_Step) <= 500000000)
                 {
                     Delay2 += Delay2_Step;
-                    changedelayunit2(CurrentDELAYunit1);
+                    changedelayunit2(CurrentDELAYunit2);
                     if (isjumpfreq == true)
                     {
                         reloadval();
@@ -77,7 +77,7 @@ namespace freqset
                 if ((Delay2 - Delay2_Step) >= 20)
                 {
                     Delay2 -= Delay2_Step;
-                    changedelayunit2(CurrentDELAYunit1);
+                    changedelayunit2(CurrentDELAYunit2);
                     if (isjumpfreq == true)
                     {
                         reloadval();
@@ -96,7 +96,7 @@ namespace freqset
                     double tmp = Convert.ToDouble(delay2.Text);
                     switch (CurrentDELAYunit2)
                     {
-                        case DELAYUNIT.uS:
+                        case DELAYUNIT.us:
                             tmp *= 1000;
                             Delay2 = (int)tmp;
                             break;
@@ -162,6 +162,7 @@ namespace freqset
                 currentmode = datamode.Parallel3;
                 Multiplication.Text = "4";
                 FreqRange.Text = "40 GHz - 60 GHz";
+                frequency.Text = "40000";
                 frequency1.Text = "40000";
                 frequency2.Text = "60000";
 
@@ -263,7 +264,7 @@ namespace freqset
             frequency_LostFocus(sender,e);
             frequencystep_LostFocus(sender, e);
             frequency1_LostFocus(sender, e);
-            frequency1_LostFocus(sender, e);
+            frequency2_LostFocus(sender, e);
             Sweep_Freq_Power_LostFocus(sender, e);
             sweepfreqstep_LostFocus(sender, e);
         }
@@ -330,14 +331,14 @@ namespace freqset
                         isopenspecturm = true;
                         if (window2 == null)
                         {
-                            window2 = new Window2();
+                            window2 = new Window12();
                             window2.Top = (this.Top + this.Height);
                             window2.Left = this.Left;
                             window2.Show();
                         }
                         else if (window2.IsActive == false)
                         {
-                            window2 = new Window2();
+                            window2 = new Window12();
                             window2.Show();
                         }
 

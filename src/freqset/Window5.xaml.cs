@@ -207,11 +207,11 @@ namespace freqset
 
                 if (frex2 >= (double)20e9 && frex2 < (double)30e9)
                 {
-                    buff= BitConverter.GetBytes((Int64)(Frequency * 10));
+                    buff= BitConverter.GetBytes((Int64)(frex * 10));
                 }
                 else if(frex2>= (double)30e9  &&frex2 <= (double)40e9)
                 {
-                    buff = BitConverter.GetBytes((Int64)(Frequency * 10));
+                    buff = BitConverter.GetBytes((Int64)(frex * 10));
                 }
 
 

@@ -1044,7 +1044,7 @@ namespace freqset
                 }
                 if (e.Key == Key.Down)
                 {
-                    if ((Frequency2 - Frequency2_step) >= 20e9)
+                    if ((Frequency2 - Frequency2_step) >= 40e9)
                     {
                         Frequency2 = Frequency2 - Frequency2_step;
                         changefrequnit2(CurrentFREQunit2);
@@ -1116,10 +1116,10 @@ namespace freqset
                 double delayval = Convert.ToDouble(delay1.Text);
                 switch (this.CurrentDELAYunit1)
                 {
-                    case DELAYUNIT.S:
+                    case DELAYUNIT.us:
                         delayval *= 1000;
                         break;
-                    case DELAYUNIT.GmS:
+                    case DELAYUNIT.ns:
                         break;
 
                 }
@@ -1200,10 +1200,10 @@ namespace freqset
                     double delayval = Convert.ToDouble(delay1.Text);
                     switch (this.CurrentDELAYunit1)
                     {
-                        case DELAYUNIT.S:
+                        case DELAYUNIT.us:
                             delayval *= 1000;
                             break;
-                        case DELAYUNIT.GmS:
+                        case DELAYUNIT.ns:
                             break;
 
                     }
