@@ -86,7 +86,7 @@ namespace freqset
         private int VotageATT4Step = 1;
         private int packagenumVal = 0;
 
-        Window2 sepcturm = null;//频谱仪窗口
+        Window12 sepcturm = null;//频谱仪窗口
 
 
         public delegate void MYinvoke();
@@ -1527,7 +1527,7 @@ namespace freqset
             }
             else
             {
-                sepcturm = new Window2();
+                sepcturm = new Window12();
                 sepcturm.Show();
             }
         }
@@ -1610,7 +1610,7 @@ namespace freqset
 
         private void Window_Closing_1(object sender, CancelEventArgs e)
         {
-
+            Window_Closing();
         }
 
  
