@@ -149,6 +149,14 @@ namespace freqset
             sweepfreqstep.Text = (SweepFrequencyStep / (decimal)FreqScale[(int)CurrentFREQunit2]).ToString();
         }
 
+        /// <summary>
+        /// 单位菜单项的 Click 冒泡到这里：步进框跟着换单位
+        /// </summary>
+        private void FreqUnit_Click(object sender, RoutedEventArgs e)
+        {
+            refreshfreqstep();
+        }
+
         private void frequency1_step_Click(object sender, RoutedEventArgs e)
         {
             setFrequency1step();
