@@ -1,5 +1,7 @@
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using freqset;
 using SpectrumAnalyzer;
 using Xunit;
@@ -63,6 +65,35 @@ namespace freqset.Tests
             Assert.True(spectrum.GetMaker1Freq() < 0);
             Assert.True(spectrum.GetMaker1Powetr() < -1000);
             Assert.False(spectrum.ConnetState);
+        }
+        [Fact]
+        public void UnparsableAnswersGiveFailureValues()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Thread peer = new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    StreamReader reader = new StreamReader(client.GetStream());
+                    StreamWriter writer = new StreamWriter(client.GetStream()) { NewLine = "\n", AutoFlush = true };
+                    while (reader.ReadLine() != null) writer.WriteLine("-113,\"Undefined header\"");
+                }
+            }) { IsBackground = true };
+            peer.Start();
+            try
+            {
+                Spectrum spectrum = new Spectrum("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+                Assert.True(spectrum.ConnetState);
+                Assert.False(spectrum.SetCenterFreq(1e9));
+                Assert.False(spectrum.PeakerSet());
+                Assert.True(spectrum.GetMaker1Freq() < 0);
+                Assert.True(spectrum.GetMaker1Powetr() < -1000);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
