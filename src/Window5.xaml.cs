@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -40,6 +41,7 @@ namespace freqset
         SerialPort com = new SerialPort();
         int lastindex = 0;
         byte[] sendbuf = new byte[33];
+        List<byte> recvbuf = new List<byte>();
         datamode currentmode = datamode.Parallel;
         //单点频率
         decimal Frequency = 200000000;
@@ -214,6 +216,7 @@ namespace freqset
         private bool com_init()
         {
             string[] ports = SerialPort.GetPortNames();
+            object last = com_chose.SelectedItem;
             com_chose.Items.Clear();
             if (ports.Length == 0)
                 return false;
@@ -223,7 +226,8 @@ namespace freqset
                 {
                     com_chose.Items.Add(ports[i]);
                 }
-                com_chose.SelectedIndex = 0;
+                //刷新后仍选中原来的串口
+                com_chose.SelectedIndex = Math.Max(0, com_chose.Items.IndexOf(last));
                 return true;
             }
         }

@@ -346,7 +346,7 @@ namespace freqset
                 }
                 if (e.Key == Key.Up)
                 {
-                    if (GetFrequency() + FrequencyStep <= 2E+10M)
+                    if (GetFrequency() + FrequencyStep <= (decimal)FreqMax[(int)currentmode])
                     {
                         Frequency = FrequencyStep + GetFrequency();
                         RefresFreqDisplay();
@@ -360,7 +360,7 @@ namespace freqset
 
                 if (e.Key == Key.Down)
                 {
-                    if (GetFrequency() - FrequencyStep >= 2E+08M)
+                    if (GetFrequency() - FrequencyStep >= (decimal)FreqMin[(int)currentmode])
                     {
                         Frequency = GetFrequency() - FrequencyStep;
                         RefresFreqDisplay();
@@ -374,7 +374,7 @@ namespace freqset
 
                 if (e.Key == Key.Return)
                 {
-                    if (GetFrequency() >= 2E+08M && GetFrequency() <= 2E+10M)
+                    if (GetFrequency() >= (decimal)FreqMin[(int)currentmode] && GetFrequency() <= (decimal)FreqMax[(int)currentmode])
                     {
                         Frequency = GetFrequency();
                         RefresFreqDisplay();
@@ -414,8 +414,8 @@ namespace freqset
             }
             else
             {
-                if ((GetFrequency() + FrequencyStep * (e.Delta / 120) <= 20000000000) &&
-                    (GetFrequency() + FrequencyStep * (e.Delta / 120) >= 2E+08M))
+                if ((GetFrequency() + FrequencyStep * (e.Delta / 120) <= (decimal)FreqMax[(int)currentmode]) &&
+                    (GetFrequency() + FrequencyStep * (e.Delta / 120) >= (decimal)FreqMin[(int)currentmode]))
                 {
                     Frequency = GetFrequency() + FrequencyStep * (e.Delta / 120);
                     RefresFreqDisplay();
@@ -543,7 +543,7 @@ namespace freqset
                         switch (CurrentFREQunit2)
                         {
                             case FREQUNIT.Hz:
-                                lll = Convert.ToInt64(val.Trim());
+                                lll = Convert.ToDouble(val.Trim());
                                 break;
                             case FREQUNIT.KHz:
                                 lll = Convert.ToDouble(val.Trim())*1000;
@@ -708,7 +708,7 @@ namespace freqset
                             num = Convert.ToDouble(text.Trim()) * 1000;
                             break;
                     }
-                    if (num >= 1 && num <= 10000000000)
+                    if (num >= 1 && num <= 500000000)
                     {
                         Delay1_Step = (int)num;
                         break;
@@ -761,7 +761,7 @@ namespace freqset
                             num = Convert.ToDouble(text.Trim())*1000;
                             break;
                     }
-                    if (num >= 1 && num <= 10000000000)
+                    if (num >= 1 && num <= 500000000)
                     {
                         Delay2_Step = (int)num;
                         break;

@@ -29,7 +29,6 @@ namespace freqset
                 {
                     case DELAYUNIT.us:
                         tmp *= 1000;
-                        Delay2 = (int)tmp;
                         break;
                     default:
                         break;
@@ -98,7 +97,6 @@ namespace freqset
                     {
                         case DELAYUNIT.us:
                             tmp *= 1000;
-                            Delay2 = (int)tmp;
                             break;
                         default:
                             break;
@@ -336,7 +334,7 @@ namespace freqset
                             window2.Left = this.Left;
                             window2.Show();
                         }
-                        else if (window2.IsActive == false)
+                        else if (window2.IsVisible == false)
                         {
                             window2 = new Window12();
                             window2.Show();
@@ -415,6 +413,7 @@ namespace freqset
         {
             if (com.IsOpen)
             {
+                com.DataReceived -= new SerialDataReceivedEventHandler(DataReceived);
                 com.DataReceived += new SerialDataReceivedEventHandler(DataReceived);
             }
             byte tmp = 0x00;
@@ -470,6 +469,15 @@ namespace freqset
                 Byte ReadOperation = 0x00;
                 Byte[] res = new byte[com.BytesToRead];
                 com.Read(res, 0, res.Length);
+                lock (recvbuf)
+                {
+                    //拼帧：丢掉帧头 AA 55 之前的字节，一帧 (len + 5 字节) 未收全就等下一次
+                    recvbuf.AddRange(res);
+                    while (recvbuf.Count > 1 && (recvbuf[0] != 0xaa || recvbuf[1] != 0x55)) recvbuf.RemoveAt(0);
+                    if (recvbuf.Count < 4 || recvbuf.Count < recvbuf[3] + 5) return;
+                    res = recvbuf.GetRange(0, recvbuf[3] + 5).ToArray();
+                    recvbuf.RemoveRange(0, res.Length);
+                }
                 if (res.Length > 5)
                 {
                     ReadCmd = res[2];

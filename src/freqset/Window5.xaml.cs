@@ -499,8 +499,9 @@ namespace freqset
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "Input Error");
                     en_dis_sweep(0);
                     startsweep.Content = "Sweeping Start";
                     isSweepFreq = false;
@@ -521,7 +522,7 @@ namespace freqset
             byte[] buff4 = BitConverter.GetBytes((Int64)(startPower * 10 + 1500));
             byte[] buff5 = BitConverter.GetBytes((Int64)(endPower * 10 + 1500));
             byte[] buff6 = BitConverter.GetBytes((Int64)(powerStep * 10 + 1500));
-            byte[] buff7 = BitConverter.GetBytes((Int64)(delayx)*1000000);
+            byte[] buff7 = BitConverter.GetBytes((Int64)(delayx*1000000));
             if (currentmode == datamode.Parallel || currentmode == datamode.Parallel2)
             {
                 buff = BitConverter.GetBytes((Int64)(startFrex / 1000));

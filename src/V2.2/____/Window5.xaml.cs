@@ -968,7 +968,7 @@ namespace freqset
             else
             {
                 //鼠标滚轮滚动1
-                if (Frequency1 + Frequency1_step * (e.Delta / 120) <= 20E9 && Frequency1 + Frequency1_step * (e.Delta / 120) >= 2E8)
+                if (Frequency1 + Frequency1_step * (e.Delta / 120) <= FreqMax[(int)currentmode] && Frequency1 + Frequency1_step * (e.Delta / 120) >= FreqMin[(int)currentmode])
                 {
                     Frequency1 = (long)(Frequency1 + Frequency1_step * (e.Delta / 120));
                     changefrequnit1(CurrentFREQunit1);
@@ -1056,7 +1056,7 @@ namespace freqset
             {
                 if (e.Key == Key.Up)
                 {
-                    if (Frequency1 + Frequency1_step < 20E9)
+                    if (Frequency1 + Frequency1_step < FreqMax[(int)currentmode])
                     {
                         Frequency1 = Frequency1 + Frequency1_step;
                         changefrequnit1(CurrentFREQunit1);
@@ -1068,7 +1068,7 @@ namespace freqset
                 }
                 if (e.Key == Key.Down)
                 {
-                    if (Frequency1 - Frequency1_step >= 2E8)
+                    if (Frequency1 - Frequency1_step >= FreqMin[(int)currentmode])
                     {
                         Frequency1 = Frequency1 - Frequency1_step;
                         changefrequnit1(CurrentFREQunit1);

@@ -18,7 +18,7 @@ namespace freqset
             if (currentmode == datamode.Parallel2)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -97,7 +97,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel3)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -178,7 +178,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel4)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -259,7 +259,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel5)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -344,7 +344,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel6)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -429,7 +429,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel7)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -514,7 +514,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel8)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -599,7 +599,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel9)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -684,7 +684,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel10)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -769,7 +769,7 @@ namespace freqset
             else if (currentmode == datamode.Parallel11)
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -853,7 +853,7 @@ namespace freqset
             else 
             {
                 Regex regex = new Regex(@"(^\d+\.?\d*$)");//对MHZ，KHZ,Hz判断
-                if (!regex.IsMatch(First_Freq_Power.Text.Trim()))
+                if (!regex.IsMatch(First_Freq_Power.Text.Trim()) || !regex.IsMatch(Last_Freq_Power.Text.Trim()))
                 {
                     MessageBox.Show("Please ensure the input is within the frequency range", "Input Error");
 
@@ -975,7 +975,7 @@ namespace freqset
             }
             else 
             {
-                if (((Frequency2 + Frequency2_step * (e.Delta / 120)) <= 20e9) && ((Frequency2 + Frequency2_step * (e.Delta / 120)) >= 2e8))
+                if (((Frequency2 + Frequency2_step * (e.Delta / 120)) <= FreqMax[(int)currentmode]) && ((Frequency2 + Frequency2_step * (e.Delta / 120)) >= FreqMin[(int)currentmode]))
                 {
                     Frequency2 = Frequency2 + Frequency2_step * (e.Delta / 120);
                     changefrequnit2(CurrentFREQunit2);
@@ -1068,7 +1068,7 @@ namespace freqset
 
                 if (e.Key == Key.Up)
                 {
-                    if ((Frequency2 + Frequency2_step) < 20e9)
+                    if ((Frequency2 + Frequency2_step) < FreqMax[(int)currentmode])
                     {
                         Frequency2 = Frequency2 + Frequency2_step;
                         changefrequnit2(CurrentFREQunit2);
@@ -1080,7 +1080,7 @@ namespace freqset
                 }
                 if (e.Key == Key.Down)
                 {
-                    if ((Frequency2 - Frequency2_step) >= 200e6)
+                    if ((Frequency2 - Frequency2_step) >= FreqMin[(int)currentmode])
                     {
                         Frequency2 = Frequency2 - Frequency2_step;
                         changefrequnit2(CurrentFREQunit2);

@@ -915,7 +915,7 @@ namespace freqset
 
             else
             {
-                if (GetFrequency() + FrequencyStep <= 20000000000)
+                if (GetFrequency() + FrequencyStep >= 200000000 && GetFrequency() + FrequencyStep <= 20000000000)
                 {
                     Frequency = FrequencyStep + GetFrequency();
                     RefresFreqDisplay();
