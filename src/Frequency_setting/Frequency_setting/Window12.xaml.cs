@@ -751,7 +751,7 @@ namespace freqset
         }
         private void SetTXStartFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void TXStartFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -815,7 +815,7 @@ namespace freqset
         }
         private void TXStartFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetTXStartFreq() + TXStartFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStartFreq() + TXStartFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetTXStartFreq() + TXStartFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStartFreq() + TXStartFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 TXStartFreqVal = GetTXStartFreq() + TXStartFreqValStep * (e.Delta / 120);
                 RefresTXStartFreqDisplay();
@@ -1099,7 +1099,7 @@ namespace freqset
         }
         private void SetTXStopFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void TXStopFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -1163,7 +1163,7 @@ namespace freqset
         }
         private void TXStopFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetTXStopFreq() + TXStopFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStopFreq() + TXStopFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetTXStopFreq() + TXStopFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStopFreq() + TXStopFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 TXStopFreqVal = GetTXStopFreq() + TXStopFreqValStep * (e.Delta / 120);
                 RefresTXStopFreqDisplay();
@@ -1447,7 +1447,7 @@ namespace freqset
         }
         private void SetTXStepFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void TXStepFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -1511,7 +1511,7 @@ namespace freqset
         }
         private void TXStepFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetTXStepFreq() + TXStepFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStepFreq() + TXStepFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetTXStepFreq() + TXStepFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXStepFreq() + TXStepFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 TXStepFreqVal = GetTXStepFreq() + TXStepFreqValStep * (e.Delta / 120);
                 RefresTXStepFreqDisplay();
@@ -1745,7 +1745,7 @@ namespace freqset
         }
         void SetRFFREQ(UInt64 Freq,Int32 Power,float ATT)
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             SetFreq_Power_M(COM, Freq,Power,ATT, (byte)PowerModuleNum.SelectedIndex);
         }
         void ChangeLevel(double Pow,ref float ATT)
@@ -1753,7 +1753,7 @@ namespace freqset
        
             if(((int)Pow) ==-5)
             {
-                while (spectrum.SetRefLevel(5) == false)
+                while (spectrum.SetRefLevel(5) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Levl设置失败,1s后重试");
@@ -1769,7 +1769,7 @@ namespace freqset
             }
             else if (((int)Pow) == -20)
             {
-                while (spectrum.SetRefLevel(-10) == false)
+                while (spectrum.SetRefLevel(-10) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Levl设置失败,1s后重试");
@@ -1785,7 +1785,7 @@ namespace freqset
             }
             else if (((int)Pow) == -35)
             {
-                while (spectrum.SetRefLevel(-20) == false)
+                while (spectrum.SetRefLevel(-20) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Levl设置失败,1s后重试");
@@ -1801,7 +1801,7 @@ namespace freqset
             }
             else if (((int)Pow) == -50)
             {
-                while (spectrum.SetRefLevel(-30) == false)
+                while (spectrum.SetRefLevel(-30) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Levl设置失败,1s后重试");
@@ -1912,7 +1912,7 @@ namespace freqset
             double AimPower = TXStartPowerVal;
             double AimFreq = TXStartFreqVal;
             setFreq_PowerInvoke = new SetFreq_PowerInvoke(SetRFFREQ);
-            while (spectrum.SetSPAN(1000000) == false)
+            while (spectrum.SetSPAN(1000000) == false && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                 Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪带宽设置失败,3s后重试");
@@ -1923,7 +1923,7 @@ namespace freqset
             }
             SubWindowCtrinvoke = new Invoke_D(SetSpecSpan);
             Dispatcher.Invoke(SubWindowCtrinvoke, 1000000.0);
-            while (spectrum.SetCenterFreq(AimFreq) == false)
+            while (spectrum.SetCenterFreq(AimFreq) == false && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                 Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪频率设置失败,1s后重试");
@@ -1938,7 +1938,7 @@ namespace freqset
             Dispatcher.Invoke(SubWindowCtrinvoke, AimPower);
             Dispatcher.Invoke(setFreq_PowerInvoke, (UInt64)AimFreq, (Int32)AimPower, 0f);
             Thread.Sleep(4000);
-            while (spectrum.PeakerSet() == false)
+            while (spectrum.PeakerSet() == false && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                 Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Peaker设置失败,1s后重试");
@@ -1948,7 +1948,7 @@ namespace freqset
                 Thread.Sleep(1000);
             }
             MarkerFreq = spectrum.GetMaker1Freq();
-            while (MarkerFreq < 0)
+            while (MarkerFreq < 0 && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                 Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>获取Peaker频率失败,1s后重试");
@@ -1961,7 +1961,7 @@ namespace freqset
             SubWindowCtrinvoke = new Invoke_D(SetSpecFreq);
             Dispatcher.Invoke(SubWindowCtrinvoke, MarkerFreq);
             MarkerPower = spectrum.GetMaker1Powetr();
-            while (MarkerPower < -1000)
+            while (MarkerPower < -1000 && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                 Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>获取Peaker功率失败,1s后重试");
@@ -2043,7 +2043,7 @@ namespace freqset
                     Dispatcher.Invoke(SubWindowStrinvoke, ATTVal.ToString());
                     Dispatcher.Invoke(setFreq_PowerInvoke, (UInt64)AimFreq, (Int32)AimPower, ATTVal);
                     Thread.Sleep(500);
-                    while (spectrum.PeakerSet() == false)
+                    while (spectrum.PeakerSet() == false && isCalIsStop == false)
                     {
                         SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                         Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Peaker设置失败,1s后重试");
@@ -2053,7 +2053,7 @@ namespace freqset
                         Thread.Sleep(1000);
                     }
                     MarkerPower = spectrum.GetMaker1Powetr();
-                    while (MarkerPower < -1000)
+                    while (MarkerPower < -1000 && isCalIsStop == false)
                     {
                         SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                         Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>获取Peaker功率失败,1s后重试");
@@ -2070,7 +2070,7 @@ namespace freqset
                     SubWindowCtrinvoke = new Invoke_D(SetAimPower);
                     Dispatcher.Invoke(SubWindowCtrinvoke, AimPower);
                 }
-                while (spectrum.SetRefLevel(10) == false)
+                while (spectrum.SetRefLevel(10) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Levl设置失败,1s后重试");
@@ -2085,7 +2085,7 @@ namespace freqset
                 Dispatcher.Invoke(SubWindowCtrinvoke, AimFreq);
                 SubWindowCtrinvoke = new Invoke_D(SetAimPower);
                 Dispatcher.Invoke(SubWindowCtrinvoke, AimPower);
-                while (spectrum.SetCenterFreq(AimFreq) == false)
+                while (spectrum.SetCenterFreq(AimFreq) == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪频率设置失败,1s后重试");
@@ -2096,7 +2096,7 @@ namespace freqset
                 }
                 Dispatcher.Invoke(setFreq_PowerInvoke, (UInt64)AimFreq, (Int32)TXStartPowerVal, ATTVal);
                 Thread.Sleep(1000);
-                while (spectrum.PeakerSet() == false)
+                while (spectrum.PeakerSet() == false && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>频谱仪Peaker设置失败,1s后重试");
@@ -2106,7 +2106,7 @@ namespace freqset
                     Thread.Sleep(1000);
                 }
                 MarkerFreq = spectrum.GetMaker1Freq();
-                while (MarkerFreq < 0)
+                while (MarkerFreq < 0 && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>获取Peaker频率失败,1s后重试");
@@ -2119,7 +2119,7 @@ namespace freqset
                 SubWindowCtrinvoke = new Invoke_D(SetSpecFreq);
                 Dispatcher.Invoke(SubWindowCtrinvoke, MarkerFreq);
                 MarkerPower = spectrum.GetMaker1Powetr();
-                while (MarkerPower < -1000)
+                while (MarkerPower < -1000 && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
                     Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>错误>>>>获取Peaker功率失败,1s后重试");
@@ -2143,6 +2143,10 @@ namespace freqset
 
         private void TXStartCal_Click(object sender, RoutedEventArgs e)
         {
+            if (Calthread != null && Calthread.IsAlive)
+            {
+                return;//校准进行中，先停止
+            }
             if (TXCalOutInfo.IsChecked == true)
             {
                 if (TXoutInfoWindow.IsVisible == false)
@@ -2178,6 +2182,11 @@ namespace freqset
             }
             isCalIsStop = false;
 
+        }
+
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            com.Close();
         }
 
         private void TXPauseCal_Click(object sender, RoutedEventArgs e)
@@ -2370,7 +2379,7 @@ namespace freqset
         }
         private void SetRXStartFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void RXStartFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -2434,7 +2443,7 @@ namespace freqset
         }
         private void RXStartFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetRXStartFreq() + RXStartFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStartFreq() + RXStartFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetRXStartFreq() + RXStartFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStartFreq() + RXStartFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 RXStartFreqVal = GetRXStartFreq() + RXStartFreqValStep * (e.Delta / 120);
                 RefresRXStartFreqDisplay();
@@ -2717,7 +2726,7 @@ namespace freqset
         }
         private void SetRXStopFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void RXStopFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -2781,7 +2790,7 @@ namespace freqset
         }
         private void RXStopFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetRXStopFreq() + RXStopFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStopFreq() + RXStopFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetRXStopFreq() + RXStopFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStopFreq() + RXStopFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 RXStopFreqVal = GetRXStopFreq() + RXStopFreqValStep * (e.Delta / 120);
                 RefresRXStopFreqDisplay();
@@ -3063,7 +3072,7 @@ namespace freqset
         }
         private void SetRXStepFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void RXStepFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -3127,7 +3136,7 @@ namespace freqset
         }
         private void RXStepFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetRXStepFreq() + RXStepFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStepFreq() + RXStepFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetRXStepFreq() + RXStepFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXStepFreq() + RXStepFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 RXStepFreqVal = GetRXStepFreq() + RXStepFreqValStep * (e.Delta / 120);
                 RefresRXStepFreqDisplay();
@@ -3511,7 +3520,7 @@ namespace freqset
         private void SetTXtestFreq()
         {
             float Lossval = 0;
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             float ATTVal = 0;
             ATTVal = GetFREQAndPowerATT((UInt64)TXtestFreqVal, TXtestPowerVal, (byte)PowerModuleNum.SelectedIndex);
             if (ATTVal < 0)
@@ -3609,7 +3618,7 @@ namespace freqset
         }
         private void TXtestFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetTXtestFreq() + TXtestFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXtestFreq() + TXtestFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetTXtestFreq() + TXtestFreqValStep * (e.Delta / 120) <= 40000000000) && (GetTXtestFreq() + TXtestFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 TXtestFreqVal = GetTXtestFreq() + TXtestFreqValStep * (e.Delta / 120);
                 RefresTXtestFreqDisplay();
@@ -4017,7 +4026,7 @@ namespace freqset
         }
         private void SetRXtestFreq()
         {
-            StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder COM = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
         }
         private void RXtestFreq_LostFocus(object sender, RoutedEventArgs e)
@@ -4081,7 +4090,7 @@ namespace freqset
         }
         private void RXtestFreq_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if ((GetRXtestFreq() + RXtestFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXtestFreq() + RXtestFreqValStep * (e.Delta / 120) >= 2000000))
+            if ((GetRXtestFreq() + RXtestFreqValStep * (e.Delta / 120) <= 40000000000) && (GetRXtestFreq() + RXtestFreqValStep * (e.Delta / 120) >= 200000000))
             {
                 RXtestFreqVal = GetRXtestFreq() + RXtestFreqValStep * (e.Delta / 120);
                 RefresRXtestFreqDisplay();
