@@ -520,7 +520,7 @@ namespace freqset
         //设置本振参数
         private void CHsetCenterFreq_FREQATTL()
         {
-            StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder Com = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             ErrHandle(SetFreq_Power_N(Com, (UInt64)CHFrequency, (int)MYPower_CtrVal, (float)ATT1_CtrVal, (float)ATT2_CtrVal, (float)ATT3_CtrVal,(byte)TXModuleNum.SelectedIndex));
             lastindex = com_chose.SelectedIndex;
         }
@@ -546,6 +546,11 @@ namespace freqset
         //文本框按键响应
         private void CHfrequency_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             double fre_num = CHGetFrequency();
             if (fre_num == 0)
             {
@@ -596,7 +601,7 @@ namespace freqset
         //鼠标滚轮响应
         private void CHfrequency_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (CHGetFrequency() + CHFrequencyStep * (e.Delta / 120) <= 40e9 && CHGetFrequency() + CHFrequencyStep * (e.Delta / 120) >= 2e6)
+            if (CHGetFrequency() + CHFrequencyStep * (e.Delta / 120) <= 40e9 && CHGetFrequency() + CHFrequencyStep * (e.Delta / 120) >= 200e6)
             {
                 CHFrequency = CHGetFrequency() + CHFrequencyStep * (e.Delta / 120);
                 CHRefresFreqDisplay();
@@ -665,6 +670,11 @@ namespace freqset
         //文本框按键响应
         private void MYPower_Ctr_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_MYPower_CtrVal() == -100)
             {
                 return;
@@ -984,7 +994,7 @@ namespace freqset
                 {
                     break;
                 }
-                System.Text.RegularExpressions.Regex pra = new System.Text.RegularExpressions.Regex(@"^\d{1,3}");
+                System.Text.RegularExpressions.Regex pra = new System.Text.RegularExpressions.Regex(@"^(\d)+(\.)?(\d)*$");
                 if (!pra.IsMatch(chinput.Trim()))
                 {
                     System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -1017,6 +1027,11 @@ namespace freqset
         //文本框按键响应
         private void ATT1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_ATT1_CtrVal() == -1)
             {
                 return;
@@ -1159,6 +1174,11 @@ namespace freqset
         //文本框按键响应
         private void ATT2_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_ATT2_CtrVal() == -1)
             {
                 return;
@@ -1300,6 +1320,11 @@ namespace freqset
         //文本框按键响应
         private void ATT3_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_ATT3_CtrVal() == -1)
             {
                 return;
@@ -1441,6 +1466,11 @@ namespace freqset
         //文本框按键响应
         private void ATT_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_ATT_CtrVal() == -1)
             {
                 return;
@@ -1575,6 +1605,11 @@ namespace freqset
         //文本框按键响应
         private void RXPower_Ctr_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             if (Get_RXMYPower_CtrVal() == -100)
             {
                 return;
@@ -1839,7 +1874,7 @@ namespace freqset
         //设置本振参数
         private void RXCHsetCenterFreq_FREQATTL()
         {
-            StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder Com = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             lastindex = com_chose.SelectedIndex;
             ErrHandle(SetRXFreq_Power_N(Com, (UInt64)RXCHFrequency, (int)RXMYPower_CtrVal, ATT_CtrVal,(byte)RXModuleNum.SelectedIndex));
             lastindex = com_chose.SelectedIndex;
@@ -1867,6 +1902,11 @@ namespace freqset
         //文本框按键响应
         private void RXCHfrequency_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            //只处理上下键和回车，其余按键照常输入
+            if (e.Key != Key.Up && e.Key != Key.Down && e.Key != Key.Return)
+            {
+                return;
+            }
             double fre_num = RXCHGetFrequency();
             if (fre_num == 0)
             {
@@ -1917,7 +1957,7 @@ namespace freqset
         //鼠标滚轮响应
         private void RXCHfrequency_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (RXCHGetFrequency() + RXCHFrequencyStep * (e.Delta / 120) <= 40e9 && RXCHGetFrequency() + RXCHFrequencyStep * (e.Delta / 120) >= 2e6)
+            if (RXCHGetFrequency() + RXCHFrequencyStep * (e.Delta / 120) <= 40e9 && RXCHGetFrequency() + RXCHFrequencyStep * (e.Delta / 120) >= 200e6)
             {
                 RXCHFrequency = RXCHGetFrequency() + RXCHFrequencyStep * (e.Delta / 120);
                 RXCHRefresFreqDisplay();
@@ -1938,7 +1978,7 @@ namespace freqset
         private void SpanSet_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             sbyte json;
-            StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder Com = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             json = SETRXSPAN(Com, (Byte)(SpanSet.SelectedIndex + 1));
             if (json == -1)
             {
@@ -1965,8 +2005,9 @@ namespace freqset
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
+            StringBuilder Com = new StringBuilder(Convert.ToString(com_chose.SelectedItem));
             CloseCOM(Com);
+            com.Close();
         }
 
         private void RXPower_Ctr_TextChanged(object sender, TextChangedEventArgs e)
