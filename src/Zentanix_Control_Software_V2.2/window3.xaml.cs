@@ -182,9 +182,11 @@ namespace freqset
 
         }
 
+        Thread token;
         void com_init()
         {
-            Thread token = new Thread(Getdeviceinfo); // 开辟一个线程查找串口设备
+            if (token != null && token.IsAlive) return;//上一次查找还没结束
+            token = new Thread(Getdeviceinfo); // 开辟一个线程查找串口设备
             token.Start();
         }
 
@@ -228,8 +230,9 @@ namespace freqset
                     lastindex = com_chose.SelectedIndex;
 
                 }
-                catch (Exception)
+                catch (Exception Errol)
                 {
+                    System.Windows.MessageBox.Show("Errol:\r\n" + Errol.ToString(), "Errol");
                 }
 
 
@@ -238,6 +241,7 @@ namespace freqset
                     com_conect.Content = "已经连接";
                     com_conect.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(72, 118, 255));
 
+                    com.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(Com_DataReceived);
                     com.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(Com_DataReceived);
 
                     threadx = new System.Threading.Thread(new System.Threading.ThreadStart(usartReceiveHandle));
@@ -329,7 +333,7 @@ namespace freqset
                         {
                             case FREQUNIT.Hz:
 
-                                FrequencyStepTemp = Convert.ToInt64(str.Trim());
+                                FrequencyStepTemp = (long)Convert.ToDouble(str.Trim());
 
                                 break;
                             case FREQUNIT.KHz:
@@ -420,7 +424,7 @@ namespace freqset
                 switch (currten_FRQUnit)
                 {
                     case FREQUNIT.Hz:
-                        return Convert.ToInt64(frequency1.Text.Trim());
+                        return (long)Convert.ToDouble(frequency1.Text.Trim());
                     case FREQUNIT.KHz:
                         return (long)(Convert.ToDouble(frequency1.Text.Trim()) * 1000.0);
                     case FREQUNIT.MHz:
@@ -589,7 +593,7 @@ namespace freqset
 
         private int Get_dBm()
         {
-            Regex regex = new Regex(@"^\d{1,2}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,3}$");//判断是否是整数
             if (regex.IsMatch(AMPTD.Text.Trim()))
             {
                 return Convert.ToInt16(AMPTD.Text.Trim());
@@ -650,7 +654,7 @@ namespace freqset
         }
         private void AMPTD_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (Get_dBm() >= -30 && Get_dBm() <= 30)
+            if (Get_dBm() >= 0 && Get_dBm() <= 100)
             {
                 AMPdBm = Get_dBm();
                 AMPTD.Text = AMPdBm.ToString();
@@ -675,7 +679,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,2}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,2}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -726,7 +730,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,3}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,3}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -753,7 +757,7 @@ namespace freqset
         }
         private int Get_ATTval()
         {
-            Regex regex = new Regex(@"^\d{1,3}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,3}$");//判断是否是整数
             if (regex.IsMatch(ATT.Text.Trim()))
             {
                 return Convert.ToInt16(ATT.Text.Trim());
@@ -878,7 +882,7 @@ namespace freqset
 
         private int Get_VotageATT1Val()
         {
-            Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
             if (regex.IsMatch(VotageATT1.Text.Trim()))
             {
                 return Convert.ToInt32(VotageATT1.Text.Trim());
@@ -1012,7 +1016,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -1055,7 +1059,7 @@ namespace freqset
 
         private int Get_VotageATT2Val()
         {
-            Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
             if (regex.IsMatch(VotageATT2.Text.Trim()))
             {
                 return Convert.ToInt32(VotageATT2.Text.Trim());
@@ -1146,7 +1150,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -1197,7 +1201,7 @@ namespace freqset
 
         private int Get_VotageATT3Val()
         {
-            Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
             if (regex.IsMatch(VotageATT3.Text.Trim()))
             {
                 return Convert.ToInt32(VotageATT3.Text.Trim());
@@ -1276,7 +1280,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
@@ -1324,7 +1328,7 @@ namespace freqset
 
         private int Get_VotageATT4Val()
         {
-            Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+            Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
             if (regex.IsMatch(VotageATT4.Text.Trim()))
             {
                 return Convert.ToInt32(VotageATT4.Text.Trim());
@@ -1416,7 +1420,7 @@ namespace freqset
                 string str = dlg.val;
                 if (str != null)
                 {
-                    Regex regex = new Regex(@"^\d{1,5}");//判断是否以数字开头
+                    Regex regex = new Regex(@"^\d{1,5}$");//判断是否是整数
                     if (!regex.IsMatch(str.Trim()))
                     {
                         System.Windows.MessageBox.Show("检测到非法输入,请重新输入");
