@@ -151,6 +151,7 @@ namespace freqset
             mYinvoke = new MYinvoke(busynow);
             Dispatcher.Invoke(mYinvoke, new object[] { });
             Thread.Sleep(1000);
+            if (hardInfos != null) hardInfos.Dispose();//释放上一次查询的结果
             hardInfos = searcher.Get();
             commboxbuffer.Clear();
             foreach (var hardInfo in hardInfos)
@@ -165,7 +166,7 @@ namespace freqset
                     }
                 }
                 mYinvoke = new MYinvoke(Refreshcombox);
-
+                hardInfo.Dispose();
             }
 
             Dispatcher.Invoke(mYinvoke, new object[] { });//更新一次串口 在end之前，用的是beginblvoke异步执行 这个会导致freenow先执行 导致串口没有更新
@@ -260,6 +261,7 @@ namespace freqset
         bool com_init()
         {
             string[] ports = SerialPort.GetPortNames();
+            object last = com_chose.SelectedItem;
             com_chose.Items.Clear();
             if (ports.Length == 0)
                 return false;
@@ -267,7 +269,8 @@ namespace freqset
             {
                 com_chose.Items.Add(port);
             }
-            com_chose.SelectedIndex = 0;
+            //刷新后仍选中原来的串口
+            com_chose.SelectedIndex = Math.Max(0, com_chose.Items.IndexOf(last));
             return true;
         }
         private void com_chose_MouseEnter(object sender, MouseEventArgs e)
@@ -490,26 +493,26 @@ namespace freqset
 
         private void MenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            currten_FRQUnit = FREQUNIT.Hz;
+            MenuItem_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            currten_FRQUnit = FREQUNIT.KHz;
+            MenuItem_Click_1(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            currten_FRQUnit = FREQUNIT.MHz;
+            MenuItem_Click_2(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_7(object sender, RoutedEventArgs e)
         {
 
-            currten_FRQUnit = FREQUNIT.GHz;
+            MenuItem_Click_3(sender, e);//同时刷新单位和显示
 
         }
         private void setfrequencystep()
@@ -798,19 +801,19 @@ namespace freqset
 
         private void CHMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            CHcurrten_FRQUnit = FREQUNIT.Hz;
+            CHMenuItem_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void CHMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            CHcurrten_FRQUnit = FREQUNIT.KHz;
+            CHMenuItem_Click_1(sender, e);//同时刷新单位和显示
 
         }
 
         private void CHMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            CHcurrten_FRQUnit = FREQUNIT.MHz;
+            CHMenuItem_Click_2(sender, e);//同时刷新单位和显示
 
         }
 
@@ -818,7 +821,7 @@ namespace freqset
         {
 
 
-            CHcurrten_FRQUnit = FREQUNIT.GHz;
+            CHMenuItem_Click_3(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1067,7 +1070,7 @@ namespace freqset
             }
             if (e.Key == Key.Enter)
             {
-                if (CHGetFrequency() >= 9000000 && CHGetFrequency() <= 6000000000)
+                if (CHGetFrequency() >= 9000 && CHGetFrequency() <= 6000000000)
                 {
                     CHFrequency = CHGetFrequency();
                     CHRefresFreqDisplay();
@@ -1237,18 +1240,21 @@ namespace freqset
         private void TXMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.Hz;
+            TXMenuItem_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.KHz;
+            TXMenuItem_Click_1(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.MHz;
+            TXMenuItem_Click_2(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1256,6 +1262,7 @@ namespace freqset
         {
 
             TXcurrten_FRQStepUnit = FREQUNIT.GHz;
+            TXMenuItem_Click_3(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1482,7 +1489,7 @@ namespace freqset
             }
             if (e.Key == Key.Down)//减
             {
-                if (TXGetFrequency() - TXFrequencyStep >= 20000000)
+                if (TXGetFrequency() - TXFrequencyStep >= 120000000)
                 {
                     TXFrequency = TXGetFrequency() - TXFrequencyStep;
                     TXRefresFreqDisplay();
@@ -1510,7 +1517,7 @@ namespace freqset
 
         private void TXfrequency_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (TXGetFrequency() + TXFrequencyStep * (e.Delta / 120) <= 6100000000 && TXGetFrequency() + TXFrequencyStep * (e.Delta / 120) >= 2000000)
+            if (TXGetFrequency() + TXFrequencyStep * (e.Delta / 120) <= 6100000000 && TXGetFrequency() + TXFrequencyStep * (e.Delta / 120) >= 120000000)
             {
                 TXFrequency = TXGetFrequency() + TXFrequencyStep * (e.Delta / 120);
                 TXRefresFreqDisplay();
@@ -1540,19 +1547,19 @@ namespace freqset
 
         private void TXCHMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            TXCHcurrten_FRQUnit = FREQUNIT.Hz;
+            TXCHMenuItem_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXCHMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            TXCHcurrten_FRQUnit = FREQUNIT.KHz;
+            TXCHMenuItem_Click_1(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXCHMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            TXCHcurrten_FRQUnit = FREQUNIT.MHz;
+            TXCHMenuItem_Click_2(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1560,7 +1567,7 @@ namespace freqset
         {
 
 
-            TXCHcurrten_FRQUnit = FREQUNIT.GHz;
+            TXCHMenuItem_Click_3(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1917,7 +1924,7 @@ namespace freqset
             }
             if (e.Key == Key.Enter)
             {
-                if (TXGet_MYPower_CtrVal() >= -70 && TXGet_MYPower_CtrVal() <= 25)
+                if (TXGet_MYPower_CtrVal() >= -120 && TXGet_MYPower_CtrVal() <= 25)
                 {
                     TXMYPower_CtrVal = TXGet_MYPower_CtrVal();
                     TXMYPower_Ctr.Text = TXMYPower_CtrVal.ToString();
