@@ -33,10 +33,13 @@ namespace freqset
 
         private void Com_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            ReceIndex = com.ReadByte();
-            Rxbytes++;
+            while (com.BytesToRead > 0)
+            {
+                ReceIndex = com.ReadByte();
+                Rxbytes++;
+            }
             Invoke invoke = new Invoke(ShowInfo2);
-            this.Dispatcher.Invoke(invoke);
+            this.Dispatcher.BeginInvoke(invoke);//异步刷新，关闭串口时不互相等待
         }
 
         private void ShowInfo2()
@@ -113,7 +116,7 @@ namespace freqset
             openFileDialog.InitialDirectory = Directory.GetCurrentDirectory();
             openFileDialog.Filter = "二进制文件| *.Bin*|字库文件| *.FON*";
             openFileDialog.RestoreDirectory = true;
-            openFileDialog.FilterIndex = 3;
+            openFileDialog.FilterIndex = 1;
             if (openFileDialog.ShowDialog() == true)
             {
                 FilePath = openFileDialog.FileName;
@@ -155,20 +158,30 @@ namespace freqset
             byte[] SendBuff = new byte[1024];
             FileStream F = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
             BinaryReader d = new BinaryReader(F);
-            while (FileLen == 1024)
+            try
             {
-                FileLen = d.Read(SendBuff, 0, 1024);
-                if (FileLen == 0) break;//文件已读完
-                Array.Clear(SendBuff, FileLen, 1024 - FileLen);//最后一包补0，不带上一包数据
-                if (SendIndex == 128) SendIndex = 0;
-                Senbytes += 1;
-                SenData(SendBuff, (byte)SendIndex);
-                Invoke invoke = new Invoke(ShowInfo);
-                this.Dispatcher.Invoke(invoke);
-                Thread.Sleep(100);//等待一次数据量
-                SendIndex++;
+                while (FileLen == 1024)
+                {
+                    FileLen = d.Read(SendBuff, 0, 1024);
+                    if (FileLen == 0) break;//文件已读完
+                    Array.Clear(SendBuff, FileLen, 1024 - FileLen);//最后一包补0，不带上一包数据
+                    if (SendIndex == 128) SendIndex = 0;
+                    Senbytes += 1;
+                    SenData(SendBuff, (byte)SendIndex);
+                    Invoke invoke = new Invoke(ShowInfo);
+                    this.Dispatcher.Invoke(invoke);
+                    Thread.Sleep(100);//等待一次数据量
+                    SendIndex++;
+                }
             }
-            d.Close();
+            catch (Exception ex) when (ex is InvalidOperationException || ex is IOException)
+            {
+                MessageBox.Show("Errol:\r\n" + ex.Message, "Errol");//串口已断开，停止发送
+            }
+            finally
+            {
+                d.Close();//写串口失败或停止时也关闭文件
+            }
         }
         private void WriteFile_Click(object sender, RoutedEventArgs e)
         {
