@@ -3,8 +3,6 @@ using System.IO.Ports;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Animation;
-using System.Management;
 
 namespace freqset
 {
@@ -203,13 +201,11 @@ namespace freqset
                 byte[] buff= new byte[0];
                 byte[] buff2 = new byte[0];
 
-                double frex2 = double.Parse(frex.ToString());
-
-                if (frex2 >= (double)20e9 && frex2 < (double)30e9)
+                if (frex >= 20e9 && frex < 30e9)
                 {
                     buff= BitConverter.GetBytes((Int64)(frex * 10));
                 }
-                else if(frex2>= (double)30e9  &&frex2 <= (double)40e9)
+                else if(frex>= 30e9  &&frex <= 40e9)
                 {
                     buff = BitConverter.GetBytes((Int64)(frex * 10));
                 }
@@ -710,19 +706,19 @@ namespace freqset
             {
                 byte checksum = 0;
                 int modenum = 0;
-                if (sweeModel == sweepmode.InnerAscSweep)
+                if (sweepModel == sweepmode.InnerAscSweep)
                 {
                     modenum = 0;
                 }
-                if (sweeModel == sweepmode.InnerDecSweep)
+                if (sweepModel == sweepmode.InnerDecSweep)
                 {
                     modenum = 0x01;
                 }
-                if (sweeModel == sweepmode.AscOneSweep)
+                if (sweepModel == sweepmode.AscOneSweep)
                 {
                     modenum = 0x04;
                 }
-                if (sweeModel == sweepmode.DecOneSweep)
+                if (sweepModel == sweepmode.DecOneSweep)
                 {
                     modenum = 0x05;
                 }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Data.Odbc;
 using MessageBox = System.Windows.MessageBox;
 
 namespace freqset

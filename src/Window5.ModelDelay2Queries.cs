@@ -3,10 +3,8 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Management;
 using System.IO.Ports;
 using System.Text.RegularExpressions;
-using System.Runtime.Remoting.Contexts;
 
 namespace freqset
 {
@@ -327,17 +325,17 @@ namespace freqset
                     {
                         state = 0;
                         isopenspecturm = true;
-                        if (window2 == null)
+                        if (window12 == null)
                         {
-                            window2 = new Window12();
-                            window2.Top = (this.Top + this.Height);
-                            window2.Left = this.Left;
-                            window2.Show();
+                            window12 = new Window12();
+                            window12.Top = (this.Top + this.Height);
+                            window12.Left = this.Left;
+                            window12.Show();
                         }
-                        else if (window2.IsVisible == false)
+                        else if (window12.IsVisible == false)
                         {
-                            window2 = new Window12();
-                            window2.Show();
+                            window12 = new Window12();
+                            window12.Show();
                         }
 
 
@@ -349,7 +347,7 @@ namespace freqset
 
         private void Window_LocationChanged(object sender, EventArgs e)
         {
-            if (window2 != null)
+            if (window12 != null)
             {
             }
         }
@@ -364,22 +362,22 @@ namespace freqset
 
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void Calculator_Click(object sender, RoutedEventArgs e)
         {
             System.Diagnostics.Process.Start("calc.exe");
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void Notepad_Click(object sender, RoutedEventArgs e)
         {
             System.Diagnostics.Process.Start("notepad.exe");
         }
 
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void DeviceManager_Click(object sender, RoutedEventArgs e)
         {
             System.Diagnostics.Process.Start("devmgmt.msc");
         }
 
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void About_Click(object sender, RoutedEventArgs e)
         {
             MessageBox.Show("Name:  Zentanix Control Software" + Environment.NewLine
                             + "Current version:  V2.2  " +  Environment.NewLine
@@ -401,10 +399,10 @@ namespace freqset
         {
             switch (sweepModel_chose.SelectedIndex)
             {
-                case 0: sweeModel = sweepmode.InnerAscSweep; break;
-                case 1: sweeModel = sweepmode.InnerDecSweep; break;
-                case 2: sweeModel = sweepmode.AscOneSweep; break;
-                case 3: sweeModel = sweepmode.DecOneSweep; break;
+                case 0: sweepModel = sweepmode.InnerAscSweep; break;
+                case 1: sweepModel = sweepmode.InnerDecSweep; break;
+                case 2: sweepModel = sweepmode.AscOneSweep; break;
+                case 3: sweepModel = sweepmode.DecOneSweep; break;
             }
             
         }
@@ -417,7 +415,6 @@ namespace freqset
                 com.DataReceived += new SerialDataReceivedEventHandler(DataReceived);
             }
             byte tmp = 0x00;
-            byte[] buf = new byte[] { };
             sendbuf[0] = 0xaa;
             sendbuf[1] = 0x55;
             sendbuf[2] = 0x00;
@@ -484,9 +481,9 @@ namespace freqset
                     ReadOperation = res[3];
                     this.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(() => //geng xin jiemian 
                     {
-                        if (res[0] == (Byte)0xaa && res[1] == (Byte)0x55)
+                        if (res[0] == 0xaa && res[1] == 0x55)
                         {
-                            if (ReadCmd == (Byte)0x10)//query ID
+                            if (ReadCmd == 0x10)//query ID
                             {
                                 int Year, PlanNum, PrdID, SoftwareNum;
                                 Year = res[4] * 256 + res[5];
@@ -498,39 +495,39 @@ namespace freqset
                                     ",ProductNum:" + PrdID.ToString() +
                                     ",SoftwareNum:" + SoftwareNum.ToString();
                             }
-                            if (ReadCmd == (Byte)0x11)//query freq power
+                            if (ReadCmd == 0x11)//query freq power
                             {
-                                string tstr = res[5].ToString("X2").ToString() + res[6].ToString("X2").ToString() + res[7].ToString("X2").ToString() + res[8].ToString("X2").ToString() + res[9].ToString("X2").ToString() + res[10].ToString("X2").ToString();
+                                string tstr = res[5].ToString("X2") + res[6].ToString("X2") + res[7].ToString("X2") + res[8].ToString("X2") + res[9].ToString("X2") + res[10].ToString("X2");
                                 Int64 freq = Convert.ToInt64(tstr, 16);
                                 Int32 power = res[11] * 256 + res[12];
                                 power = (power - 1500) / 10;
                                 receiveDataShow.Text = "Freq:" + freq.ToString() + " Hz,Power:"+power.ToString() + " dBm";
                             }
-                            if (ReadCmd == (Byte)0x12)//query parameter setting
+                            if (ReadCmd == 0x12)//query parameter setting
                             {
-                                String moude = null;
+                                String mode = null;
                                 if (res[4] == 0x00)
-                                    moude = "Continuous wave";
+                                    mode = "Continuous wave";
                                 else if (res[4] == 0x01)
-                                    moude = "Internal pulse";
+                                    mode = "Internal pulse";
                                 else if (res[4] == 0x02)
-                                    moude = "External pulse";
+                                    mode = "External pulse";
 
-                                string tstr = res[5].ToString("X2").ToString() + res[6].ToString("X2").ToString() + res[7].ToString("X2").ToString() + res[8].ToString("X2").ToString();
+                                string tstr = res[5].ToString("X2") + res[6].ToString("X2") + res[7].ToString("X2") + res[8].ToString("X2");
                                 Int64 PERIOD = Convert.ToInt64(tstr, 16);
 
-                                tstr = res[9].ToString("X2").ToString() + res[10].ToString("X2").ToString() + res[11].ToString("X2").ToString() + res[12].ToString("X2").ToString();
+                                tstr = res[9].ToString("X2") + res[10].ToString("X2") + res[11].ToString("X2") + res[12].ToString("X2");
                                 Int64 LEVEL = Convert.ToInt64(tstr, 16);
 
-                                receiveDataShow.Text = "Mode:" + moude + ",Pulse period:" + PERIOD.ToString() + " ns,pulse width:" + LEVEL.ToString() + " ns";
+                                receiveDataShow.Text = "Mode:" + mode + ",Pulse period:" + PERIOD.ToString() + " ns,pulse width:" + LEVEL.ToString() + " ns";
                             }
-                            if (ReadCmd == (Byte)0x13)//query equipment temperature
+                            if (ReadCmd == 0x13)//query equipment temperature
                             {
                                 double temp = res[4] * 256 + res[5];
                                 temp *= 0.0625;
                                 receiveDataShow.Text = "Temperature:" + temp.ToString() + " ℃";
                             }
-                            if (ReadCmd == (Byte)0x14)//query reference clock
+                            if (ReadCmd == 0x14)//query reference clock
                             {
                                 if (res[4] == 0x00)
                                 {
@@ -541,11 +538,9 @@ namespace freqset
                                     receiveDataShow.Text = "Internal reference!";
                                 }
                             }
-                            if (ReadCmd == (Byte)0x15)//query lock state
+                            if (ReadCmd == 0x15)//query lock state
                             {
-                                Int32 STATUS = Int32.Parse(res[4].ToString());
-                                int test = 0x01;
-                                if ((STATUS & (test)) == 1)
+                                if ((res[4] & 0x01) == 1)
                                 {
                                     receiveDataShow.Text = "Lock indication: Locked!";
                                 }
@@ -554,7 +549,7 @@ namespace freqset
                                     receiveDataShow.Text = "Lock indication: Lost lock!";
                                 }
                             }
-                            if (ReadCmd == (Byte)0xf0)//measured state
+                            if (ReadCmd == 0xf0)//measured state
                             {
 
                             }
@@ -563,9 +558,9 @@ namespace freqset
                         ));
                 }
             }
-            catch (Exception eee)
+            catch (Exception ex)
             {
-                MessageBox.Show(eee.ToString(), "Tips");  
+                MessageBox.Show(ex.ToString(), "Tips");  
             }
         }
 

@@ -19,7 +19,7 @@ namespace freqset
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_KHz_Click(object sender, RoutedEventArgs e)
         {
             this.currten_FRQUnit = FREQUNIT.KHz;
             this.Frequency_Unit.Header = "KHz";
@@ -30,7 +30,7 @@ namespace freqset
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void MenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_MHz_Click(object sender, RoutedEventArgs e)
         {
             this.currten_FRQUnit = FREQUNIT.MHz;
             this.Frequency_Unit.Header = "MHz";
@@ -41,7 +41,7 @@ namespace freqset
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void MenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_GHz_Click(object sender, RoutedEventArgs e)
         {
             this.currten_FRQUnit = FREQUNIT.GHz;
             this.Frequency_Unit.Header = "GHz";

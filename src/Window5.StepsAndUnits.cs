@@ -425,7 +425,7 @@ namespace freqset
         }
 
         /// <summary>
-        /// Set Frequency
+        /// Set Frequency1 step
         /// </summary>
         private void setFrequency1step()
         {
@@ -464,22 +464,22 @@ namespace freqset
                 }
                 else
                 {
-                    double lll = 0;
+                    double step = 0;
                     try
                     {
                         switch (CurrentFREQunit1)
                         {
                             case FREQUNIT.Hz:
-                                lll = Convert.ToDouble(val.Trim());
+                                step = Convert.ToDouble(val.Trim());
                                 break;
                             case FREQUNIT.KHz:
-                                lll = Convert.ToDouble(val.Trim())*1000;
+                                step = Convert.ToDouble(val.Trim())*1000;
                                 break;
                             case FREQUNIT.MHz:
-                                lll = Convert.ToDouble(val.Trim())*1E6;
+                                step = Convert.ToDouble(val.Trim())*1E6;
                                 break;
                             case FREQUNIT.GHz:
-                                lll = Convert.ToDouble(val.Trim())*1E9;
+                                step = Convert.ToDouble(val.Trim())*1E9;
                                 break;
                         }
                     }
@@ -488,9 +488,9 @@ namespace freqset
                         MessageBox.Show(ex.ToString(), "Error");
                         break;
                     }
-                    if (lll >= 0.1 && lll <= 6E10)
+                    if (step >= 0.1 && step <= 6E10)
                     {
-                        Frequency1_step = lll;
+                        Frequency1_step = step;
                         break;
                     }
                     MessageBox.Show("Frequency out range", "Error");
@@ -500,7 +500,7 @@ namespace freqset
         }
 
         /// <summary>
-        /// Set Frequency
+        /// Set Frequency2 step
         /// </summary>
         private void setFrequency2step()
         {
@@ -539,25 +539,25 @@ namespace freqset
                     }
                     else
                     {
-                        double lll = 0;
+                        double step = 0;
                         switch (CurrentFREQunit2)
                         {
                             case FREQUNIT.Hz:
-                                lll = Convert.ToDouble(val.Trim());
+                                step = Convert.ToDouble(val.Trim());
                                 break;
                             case FREQUNIT.KHz:
-                                lll = Convert.ToDouble(val.Trim())*1000;
+                                step = Convert.ToDouble(val.Trim())*1000;
                                 break;
                             case FREQUNIT.MHz:
-                                lll = Convert.ToDouble(val.Trim())*1E6;
+                                step = Convert.ToDouble(val.Trim())*1E6;
                                 break;
                             case FREQUNIT.GHz:
-                                lll = Convert.ToDouble(val.Trim())*1E9;
+                                step = Convert.ToDouble(val.Trim())*1E9;
                                 break;
                         }
-                        if (lll >= 1 && lll <= 1E+10)
+                        if (step >= 1 && step <= 1E+10)
                         {
-                            Frequency2_step = lll;
+                            Frequency2_step = step;
                             break;
                         }
                         MessageBox.Show("Frequency out range", "Error");
@@ -568,9 +568,9 @@ namespace freqset
         /// <summary>
         /// Change Frequency Unit
         /// </summary>
-        private void changefrequnit1(FREQUNIT FREQUNIT)
+        private void changefrequnit1(FREQUNIT unit)
         {
-            switch (FREQUNIT)
+            switch (unit)
             {
                 case FREQUNIT.Hz:
                     frequnit1.Header = "Hz";
@@ -598,9 +598,9 @@ namespace freqset
         /// <summary>
         /// Change Frequency Unit
         /// </summary>
-        private void changefrequnit2(FREQUNIT FREQUNIT)
+        private void changefrequnit2(FREQUNIT unit)
         {
-            switch (FREQUNIT)
+            switch (unit)
             {
                 case FREQUNIT.Hz:
                     frequnit2.Header = "Hz";
@@ -625,42 +625,42 @@ namespace freqset
             }
         }
 
-        private void MenuItemfrequnit1_Click(object sender, RoutedEventArgs e)
+        private void frequnit1_Hz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit1(FREQUNIT.Hz);
         }
 
-        private void MenuItemfrequnit1_Click_1(object sender, RoutedEventArgs e)
+        private void frequnit1_KHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit1(FREQUNIT.KHz);
         }
 
-        private void MenuItemfrequnit1_Click_2(object sender, RoutedEventArgs e)
+        private void frequnit1_MHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit1(FREQUNIT.MHz);
         }
 
-        private void MenuItemfrequnit1_Click_3(object sender, RoutedEventArgs e)
+        private void frequnit1_GHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit1(FREQUNIT.GHz);
         }
 
-        private void MenuItemfrequency2_Click_4(object sender, RoutedEventArgs e)
+        private void frequnit2_Hz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit2(FREQUNIT.Hz);
         }
 
-        private void MenuItemfrequency2_Click_5(object sender, RoutedEventArgs e)
+        private void frequnit2_KHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit2(FREQUNIT.KHz);
         }
 
-        private void MenuItemfrequency2_Click_6(object sender, RoutedEventArgs e)
+        private void frequnit2_MHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit2(FREQUNIT.MHz);
         }
 
-        private void MenuItemfrequency2_Click_7(object sender, RoutedEventArgs e)
+        private void frequnit2_GHz_Click(object sender, RoutedEventArgs e)
         {
             changefrequnit2(FREQUNIT.GHz);
         }
@@ -773,9 +773,9 @@ namespace freqset
         /// <summary>
         /// Change delay time unit
         /// </summary>
-        private void changedelayunit1(DELAYUNIT DELAYUNIT)
+        private void changedelayunit1(DELAYUNIT unit)
         {
-            switch (DELAYUNIT)
+            switch (unit)
             {
                 case DELAYUNIT.us:
                     delayqunit1.Header = "us";
@@ -793,9 +793,9 @@ namespace freqset
         /// <summary>
         /// Change delay time unit
         /// </summary>
-        private void changedelayunit2(DELAYUNIT DELAYUNIT)
+        private void changedelayunit2(DELAYUNIT unit)
         {
-            switch (DELAYUNIT)
+            switch (unit)
             {
                 case DELAYUNIT.us:
                     delayqunit2.Header = "us";
@@ -810,22 +810,22 @@ namespace freqset
             }
         }
 
-        private void MenuItemdelay1_Click_8(object sender, RoutedEventArgs e)
+        private void delayqunit1_us_Click(object sender, RoutedEventArgs e)
         {
             changedelayunit1(DELAYUNIT.us);
         }
 
-        private void MenuItemdelay1_Click_9(object sender, RoutedEventArgs e)
+        private void delayqunit1_ns_Click(object sender, RoutedEventArgs e)
         {
             changedelayunit1(DELAYUNIT.ns);
         }
 
-        private void MenuItemdelay2_Click_10(object sender, RoutedEventArgs e)
+        private void delayqunit2_us_Click(object sender, RoutedEventArgs e)
         {
             changedelayunit2(DELAYUNIT.us);
         }
 
-        private void MenuItemdelay2_Click_11(object sender, RoutedEventArgs e)
+        private void delayqunit2_ns_Click(object sender, RoutedEventArgs e)
         {
             changedelayunit2(DELAYUNIT.ns);
         }

@@ -65,12 +65,12 @@ namespace freqset
         long FirstFreq_Power = 200000000;
         long EndFreq_Power = 20000000000;
         decimal SweepFrequencyStep = 1000000;
-        sweepmode sweeModel = sweepmode.InnerAscSweep;
+        sweepmode sweepModel = sweepmode.InnerAscSweep;
         bool isSweepFreq = false;
         //SPEC123 打开频谱仪窗口
         int state = 0;
         bool isopenspecturm = false;
-        Window12 window2 = null;
+        Window12 window12 = null;
         Thread searchhandle;
 
         public Window5()
