@@ -11,7 +11,7 @@ namespace freqset
     /// </summary>
     public class Spectrum
     {
-        public bool ConnetState = false;
+        public bool ConnectState = false;
         string IP;
         string Port;
         TcpClient client;
@@ -39,7 +39,7 @@ namespace freqset
                     writer = new StreamWriter(stream);
                     writer.NewLine = "\n";
                     writer.AutoFlush = true;
-                    ConnetState = true;
+                    ConnectState = true;
                     return;
                 }
             }
@@ -50,7 +50,7 @@ namespace freqset
         }
         void Close()
         {
-            ConnetState = false;
+            ConnectState = false;
             if (client != null) client.Close();
         }
         /// <summary>
@@ -60,8 +60,8 @@ namespace freqset
         {
             lock (comlock)
             {
-                if (ConnetState == false) Connect();
-                if (ConnetState == false) return null;
+                if (ConnectState == false) Connect();
+                if (ConnectState == false) return null;
                 try
                 {
                     foreach (string cmd in cmds) writer.WriteLine(cmd);
@@ -114,11 +114,11 @@ namespace freqset
         {
             return SetCmd(":CALC:MARK1:MAX");
         }
-        public double GetMaker1Freq()
+        public double GetMarker1Freq()
         {
             return Query(":CALC:MARK1:X?", -1);
         }
-        public double GetMaker1Powetr()
+        public double GetMarker1Power()
         {
             return Query(":CALC:MARK1:Y?", -10000);
         }

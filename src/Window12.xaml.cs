@@ -97,7 +97,7 @@ namespace freqset
         ContextMenu contextMenusp1 = new ContextMenu();
         MenuItem menuItemcopy = new MenuItem();
         MenuItem menuItemCut = new MenuItem();
-        MenuItem menuItemPast = new MenuItem();
+        MenuItem menuItemPaste = new MenuItem();
         MenuItem menuItemStep= new MenuItem();
         TextBox textBox; 
         SerialPort com = new SerialPort();
@@ -109,11 +109,11 @@ namespace freqset
         private Window13 TXoutInfoWindow;
         Invoke ParemeterFresh;
         String FilePath=null;
-        byte SourCedata = 0;
+        byte SourceData = 0;
         public Window12()
         {
             InitializeComponent();
-            Initmenucontex();
+            InitMenuContext();
             TXStartFreq.ContextMenu = contextMenu;
             TXStartPower.ContextMenu = contextMenu;
             TXStopFreq.ContextMenu = contextMenu;
@@ -134,7 +134,7 @@ namespace freqset
             com_init();
             TXoutInfoWindow = new Window13();
         }
-        private void Initmenucontex()
+        private void InitMenuContext()
         {
             Style MyStyle = FindResource("MenuItemControlTemplate1") as Style;
             contextMenu.Margin = new Thickness(0);
@@ -164,17 +164,17 @@ namespace freqset
             contextMenu.Items.Add(menuItemcopy);
             menuItemcopy.Click += MenuItemcopy_Click;
 
-            menuItemPast.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255)); ;
-            menuItemPast.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
-            menuItemPast.FontSize = 20;
-            menuItemPast.Margin = new Thickness(0);
-            menuItemPast.BorderThickness = new Thickness(0);
-            menuItemPast.Padding = new Thickness(0);
-            menuItemPast.IsCheckable = false;
-            menuItemPast.Style = MyStyle;
-            menuItemPast.Header = "粘贴    CTRL+V";
-            contextMenu.Items.Add(menuItemPast);
-            menuItemPast.Click += MenuItemPast_Click;
+            menuItemPaste.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255)); ;
+            menuItemPaste.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
+            menuItemPaste.FontSize = 20;
+            menuItemPaste.Margin = new Thickness(0);
+            menuItemPaste.BorderThickness = new Thickness(0);
+            menuItemPaste.Padding = new Thickness(0);
+            menuItemPaste.IsCheckable = false;
+            menuItemPaste.Style = MyStyle;
+            menuItemPaste.Header = "粘贴    CTRL+V";
+            contextMenu.Items.Add(menuItemPaste);
+            menuItemPaste.Click += MenuItemPaste_Click;
 
 
             menuItemStep.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255)); ;
@@ -234,7 +234,7 @@ namespace freqset
                     RXStepPower_step_Set();
                     break;
                 case 13:
-                    RXSetTXtestFreqstep();
+                    TXSetTXtestFreqstep();
                     break;
                 case 14:
                     TXtestPower_step_Set();
@@ -253,7 +253,7 @@ namespace freqset
                     break;
             }
         }
-        private void MenuItemPast_Click(object sender, RoutedEventArgs e)
+        private void MenuItemPaste_Click(object sender, RoutedEventArgs e)
         {
             string Target = textBox.Text;
             int i = textBox.SelectionStart;
@@ -422,11 +422,11 @@ namespace freqset
         {
             if (Generater.IsChecked == true)
             {
-                SourCedata |= 0x01;
+                SourceData |= 0x01;
             }
             else
             {
-                SourCedata &= 0xFE;
+                SourceData &= 0xFE;
             }
 
             try
@@ -435,7 +435,7 @@ namespace freqset
 
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -447,17 +447,17 @@ namespace freqset
         {
             if (Mixer1.IsChecked == true)
             {
-                SourCedata |= 0x02;
+                SourceData |= 0x02;
             }
             else
             {
-                SourCedata &= 0xFD;
+                SourceData &= 0xFD;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -470,17 +470,17 @@ namespace freqset
             Int32 err = 0;
             if (Filter.IsChecked == true)
             {
-                SourCedata |= 0x04;
+                SourceData |= 0x04;
             }
             else
             {
-                SourCedata &= 0xFB;
+                SourceData &= 0xFB;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -496,17 +496,17 @@ namespace freqset
             Int32 err = 0;
             if (MiXer2.IsChecked == true)
             {
-                SourCedata |= 0x08;
+                SourceData |= 0x08;
             }
             else
             {
-                SourCedata &= 0xF7;
+                SourceData &= 0xF7;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -519,18 +519,18 @@ namespace freqset
             Int32 err = 0;
             if (Receive1.IsChecked == true)
             {
-                SourCedata |= 0x10;
+                SourceData |= 0x10;
 
             }
             else
             {
-                SourCedata &= 0xEF;
+                SourceData &= 0xEF;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -543,18 +543,18 @@ namespace freqset
             Int32 err = 0;
             if (Receive2.IsChecked == true)
             {
-                SourCedata |= 0x20;
+                SourceData |= 0x20;
 
             }
             else
             {
-                SourCedata &= 0xDF;
+                SourceData &= 0xDF;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -567,7 +567,7 @@ namespace freqset
             Int32 err = 0;
             if (ALL.IsChecked == true)
             {
-                SourCedata |= 0xFF;
+                SourceData |= 0xFF;
                 Generater.IsChecked = true;
                 Mixer1.IsChecked = true;
                 Filter.IsChecked = true;
@@ -583,14 +583,14 @@ namespace freqset
                 MiXer2.IsChecked = false;
                 Receive1.IsChecked = false;
                 Receive2.IsChecked = false;
-                SourCedata &= 0x00;
+                SourceData &= 0x00;
             }
             try
             {
                 StringBuilder COM = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(COM, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(COM, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception Errol)
             {
@@ -673,25 +673,25 @@ namespace freqset
                 }
             }
         }
-        private void TXStartFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXStartFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXStart_FRQUnit = FREQUNIT.Hz;
             TXStartFreq_Unit.Header = "Hz";
             RefresTXStartFreqDisplay();
         }
-        private void TXStartFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXStartFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXStart_FRQUnit = FREQUNIT.KHz;
             TXStartFreq_Unit.Header = "KHz";
             RefresTXStartFreqDisplay();
         }
-        private void TXStartFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXStartFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXStart_FRQUnit = FREQUNIT.MHz;
             TXStartFreq_Unit.Header = "MHz";
             RefresTXStartFreqDisplay();
         }
-        private void TXStartFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXStartFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXStart_FRQUnit = FREQUNIT.GHz;
             TXStartFreq_Unit.Header = "GHz";
@@ -1021,25 +1021,25 @@ namespace freqset
                 }
             }
         }
-        private void TXStopFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXStopFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXStop_FRQUnit = FREQUNIT.Hz;
             TXStopFreq_Unit.Header = "Hz";
             RefresTXStopFreqDisplay();
         }
-        private void TXStopFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXStopFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXStop_FRQUnit = FREQUNIT.KHz;
             TXStopFreq_Unit.Header = "KHz";
             RefresTXStopFreqDisplay();
         }
-        private void TXStopFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXStopFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXStop_FRQUnit = FREQUNIT.MHz;
             TXStopFreq_Unit.Header = "MHz";
             RefresTXStopFreqDisplay();
         }
-        private void TXStopFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXStopFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXStop_FRQUnit = FREQUNIT.GHz;
             TXStopFreq_Unit.Header = "GHz";
@@ -1369,25 +1369,25 @@ namespace freqset
                 }
             }
         }
-        private void TXStepFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXStepFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXStep_FRQUnit = FREQUNIT.Hz;
             TXStepFreq_Unit.Header = "Hz";
             RefresTXStepFreqDisplay();
         }
-        private void TXStepFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXStepFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXStep_FRQUnit = FREQUNIT.KHz;
             TXStepFreq_Unit.Header = "KHz";
             RefresTXStepFreqDisplay();
         }
-        private void TXStepFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXStepFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXStep_FRQUnit = FREQUNIT.MHz;
             TXStepFreq_Unit.Header = "MHz";
             RefresTXStepFreqDisplay();
         }
-        private void TXStepFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXStepFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXStep_FRQUnit = FREQUNIT.GHz;
             TXStepFreq_Unit.Header = "GHz";
@@ -1704,16 +1704,16 @@ namespace freqset
             switch (val)
             {
                 case 0:
-                    TXStateClor.Background = new SolidColorBrush(Color.FromArgb(153, 124, 252, 0));
+                    TXStateColor.Background = new SolidColorBrush(Color.FromArgb(153, 124, 252, 0));
                     break;
                 case 1:
-                    TXStateClor.Background = new SolidColorBrush(Color.FromArgb(255, 83, 83, 99));
+                    TXStateColor.Background = new SolidColorBrush(Color.FromArgb(255, 83, 83, 99));
                     break;
                 case 2:
-                    TXStateClor.Background = new SolidColorBrush(Color.FromArgb(255, 72, 118, 255));
+                    TXStateColor.Background = new SolidColorBrush(Color.FromArgb(255, 72, 118, 255));
                     break;
                 case 3:
-                    TXStateClor.Background = new SolidColorBrush(Color.FromArgb(255, 255, 0, 0));
+                    TXStateColor.Background = new SolidColorBrush(Color.FromArgb(255, 255, 0, 0));
                     break;
                 default:
                     break;
@@ -1735,7 +1735,7 @@ namespace freqset
                     TXoutInfoWindow.TXAim_Freq = (Freq / 1000000).ToString("F6");
                 }
         }
-        void SetAimATTr( string ATT)
+        void SetAimATT( string ATT)
         {
             if (TXoutInfoWindow != null)
                 if (TXoutInfoWindow.Visibility == Visibility.Visible)
@@ -1831,7 +1831,7 @@ namespace freqset
         {
             MYLossVal = GetLossVal(Freq);
         }
-        void Svafiel()
+        void SaveCalATTFile()
         {
             StringBuilder FilePath = new StringBuilder(AppDomain.CurrentDomain.BaseDirectory + @"CalATTFile2-" + PowerModuleNum.SelectedIndex.ToString() +@".csv");
             SaveATTFile(FilePath, (byte)PowerModuleNum.SelectedIndex);
@@ -1905,7 +1905,7 @@ namespace freqset
         bool CalIsPause = false;
         bool isCalIsStop = false;
 
-        private void CalibreationThread()
+        private void CalibrationThread()
         {
             byte StateVal = 1;
             double MarkerFreq, FreqOffset, MarkerPower;
@@ -1947,7 +1947,7 @@ namespace freqset
                 Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                 Thread.Sleep(1000);
             }
-            MarkerFreq = spectrum.GetMaker1Freq();
+            MarkerFreq = spectrum.GetMarker1Freq();
             while (MarkerFreq < 0 && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
@@ -1956,11 +1956,11 @@ namespace freqset
                 SubWindowStrinvoke = new Invoke_S(SetErrolVal);
                 Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                 Thread.Sleep(1000);
-                MarkerFreq = spectrum.GetMaker1Freq();
+                MarkerFreq = spectrum.GetMarker1Freq();
             }
             SubWindowCtrinvoke = new Invoke_D(SetSpecFreq);
             Dispatcher.Invoke(SubWindowCtrinvoke, MarkerFreq);
-            MarkerPower = spectrum.GetMaker1Powetr();
+            MarkerPower = spectrum.GetMarker1Power();
             while (MarkerPower < -1000 && isCalIsStop == false)
             {
                 SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
@@ -1969,7 +1969,7 @@ namespace freqset
                 SubWindowStrinvoke = new Invoke_S(SetErrolVal);
                 Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                 Thread.Sleep(1000);
-                MarkerPower = spectrum.GetMaker1Powetr();
+                MarkerPower = spectrum.GetMarker1Power();
             }
             SubWindowCtrinvoke = new Invoke_D(SetSpecPower);
             Dispatcher.Invoke(SubWindowCtrinvoke, MarkerPower);
@@ -2039,7 +2039,7 @@ namespace freqset
                         ChangeLevel(AimPower, ref ATTVal);
                     }
                     ATTVal += 0.5f;
-                    SubWindowStrinvoke = new Invoke_S(SetAimATTr);
+                    SubWindowStrinvoke = new Invoke_S(SetAimATT);
                     Dispatcher.Invoke(SubWindowStrinvoke, ATTVal.ToString());
                     Dispatcher.Invoke(setFreq_PowerInvoke, (UInt64)AimFreq, (Int32)AimPower, ATTVal);
                     Thread.Sleep(500);
@@ -2052,7 +2052,7 @@ namespace freqset
                         Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                         Thread.Sleep(1000);
                     }
-                    MarkerPower = spectrum.GetMaker1Powetr();
+                    MarkerPower = spectrum.GetMarker1Power();
                     while (MarkerPower < -1000 && isCalIsStop == false)
                     {
                         SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
@@ -2061,7 +2061,7 @@ namespace freqset
                         SubWindowStrinvoke = new Invoke_S(SetErrolVal);
                         Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                         Thread.Sleep(1000);
-                        MarkerPower = spectrum.GetMaker1Powetr();
+                        MarkerPower = spectrum.GetMarker1Power();
                     }
                     SubWindowCtrinvoke = new Invoke_D(SetSpecPower);
                     Dispatcher.Invoke(SubWindowCtrinvoke, MarkerPower);
@@ -2105,7 +2105,7 @@ namespace freqset
                     Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                     Thread.Sleep(1000);
                 }
-                MarkerFreq = spectrum.GetMaker1Freq();
+                MarkerFreq = spectrum.GetMarker1Freq();
                 while (MarkerFreq < 0 && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
@@ -2114,11 +2114,11 @@ namespace freqset
                     SubWindowStrinvoke = new Invoke_S(SetErrolVal);
                     Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                     Thread.Sleep(1000);
-                    MarkerFreq = spectrum.GetMaker1Freq();
+                    MarkerFreq = spectrum.GetMarker1Freq();
                 }
                 SubWindowCtrinvoke = new Invoke_D(SetSpecFreq);
                 Dispatcher.Invoke(SubWindowCtrinvoke, MarkerFreq);
-                MarkerPower = spectrum.GetMaker1Powetr();
+                MarkerPower = spectrum.GetMarker1Power();
                 while (MarkerPower < -1000 && isCalIsStop == false)
                 {
                     SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
@@ -2127,7 +2127,7 @@ namespace freqset
                     SubWindowStrinvoke = new Invoke_S(SetErrolVal);
                     Dispatcher.Invoke(SubWindowStrinvoke, TXErrolNum.ToString());
                     Thread.Sleep(1000);
-                    MarkerPower = spectrum.GetMaker1Powetr();
+                    MarkerPower = spectrum.GetMarker1Power();
                 }
                 SubWindowCtrinvoke = new Invoke_D(SetSpecPower);
                 Dispatcher.Invoke(SubWindowCtrinvoke, MarkerPower);
@@ -2137,7 +2137,7 @@ namespace freqset
             Dispatcher.Invoke(Indicate, StateVal);
             SubWindowStrinvoke = new Invoke_S(OutErrolInfo);
             Dispatcher.Invoke(SubWindowStrinvoke, DateTime.Now.ToString() + ">>校准完成");
-            saveATTFileInvoke = new SaveATTFileInvoke(Svafiel);
+            saveATTFileInvoke = new SaveATTFileInvoke(SaveCalATTFile);
             Dispatcher.Invoke(saveATTFileInvoke);
         }
 
@@ -2168,7 +2168,7 @@ namespace freqset
             TXoutInfoWindow.TXOutputInfo = DateTime.Now.ToString() + ">>频谱仪连接端口" + Spectrum_Port.Text.Trim();
             TXoutInfoWindow.TXOutputInfo = DateTime.Now.ToString() + ">>开始连接频谱仪.......";
             spectrum = new Spectrum(Spectrum_IP.Text.Trim(), Spectrum_Port.Text.Trim());
-            if (spectrum.ConnetState == false)
+            if (spectrum.ConnectState == false)
             {
                 TXoutInfoWindow.TXOutputInfo = DateTime.Now.ToString() + ">>错误>>>>频谱仪连接失败";
                 TXErrolNum++;
@@ -2176,7 +2176,7 @@ namespace freqset
             }
             else
             {
-                Calthread = new Thread(new ThreadStart(CalibreationThread));
+                Calthread = new Thread(new ThreadStart(CalibrationThread));
                 Calthread.Start();
 
             }
@@ -2301,25 +2301,25 @@ namespace freqset
                 }
             }
         }
-        private void RXStartFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void RXStartFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             RXStart_FRQUnit = FREQUNIT.Hz;
             RXStartFreq_Unit.Header = "Hz";
             RefresRXStartFreqDisplay();
         }
-        private void RXStartFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void RXStartFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             RXStart_FRQUnit = FREQUNIT.KHz;
             RXStartFreq_Unit.Header = "KHz";
             RefresRXStartFreqDisplay();
         }
-        private void RXStartFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void RXStartFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             RXStart_FRQUnit = FREQUNIT.MHz;
             RXStartFreq_Unit.Header = "MHz";
             RefresRXStartFreqDisplay();
         }
-        private void RXStartFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void RXStartFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             RXStart_FRQUnit = FREQUNIT.GHz;
             RXStartFreq_Unit.Header = "GHz";
@@ -2648,25 +2648,25 @@ namespace freqset
                 }
             }
         }
-        private void RXStopFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void RXStopFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             RXStop_FRQUnit = FREQUNIT.Hz;
             RXStopFreq_Unit.Header = "Hz";
             RefresRXStopFreqDisplay();
         }
-        private void RXStopFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void RXStopFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             RXStop_FRQUnit = FREQUNIT.KHz;
             RXStopFreq_Unit.Header = "KHz";
             RefresRXStopFreqDisplay();
         }
-        private void RXStopFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void RXStopFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             RXStop_FRQUnit = FREQUNIT.MHz;
             RXStopFreq_Unit.Header = "MHz";
             RefresRXStopFreqDisplay();
         }
-        private void RXStopFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void RXStopFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             RXStop_FRQUnit = FREQUNIT.GHz;
             RXStopFreq_Unit.Header = "GHz";
@@ -2994,25 +2994,25 @@ namespace freqset
                 }
             }
         }
-        private void RXStepFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void RXStepFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             RXStep_FRQUnit = FREQUNIT.Hz;
             RXStepFreq_Unit.Header = "Hz";
             RefresRXStepFreqDisplay();
         }
-        private void RXStepFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void RXStepFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             RXStep_FRQUnit = FREQUNIT.KHz;
             RXStepFreq_Unit.Header = "KHz";
             RefresRXStepFreqDisplay();
         }
-        private void RXStepFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void RXStepFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             RXStep_FRQUnit = FREQUNIT.MHz;
             RXStepFreq_Unit.Header = "MHz";
             RefresRXStepFreqDisplay();
         }
-        private void RXStepFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void RXStepFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             RXStep_FRQUnit = FREQUNIT.GHz;
             RXStepFreq_Unit.Header = "GHz";
@@ -3292,7 +3292,7 @@ namespace freqset
         {
             textBox = sender as TextBox;
         }
-        private void RXSetTXtestFreqstep()
+        private void TXSetTXtestFreqstep()
         {
             inputbox inputbox = new inputbox();
             switch (TXtest_FRQUnit)
@@ -3360,25 +3360,25 @@ namespace freqset
                 }
             }
         }
-        private void TXtestFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXtestFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXtest_FRQUnit = FREQUNIT.Hz;
             TXtestFreq_Unit.Header = "Hz";
             RefresTXtestFreqDisplay();
         }
-        private void TXtestFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXtestFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXtest_FRQUnit = FREQUNIT.KHz;
             TXtestFreq_Unit.Header = "KHz";
             RefresTXtestFreqDisplay();
         }
-        private void TXtestFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXtestFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXtest_FRQUnit = FREQUNIT.MHz;
             TXtestFreq_Unit.Header = "MHz";
             RefresTXtestFreqDisplay();
         }
-        private void TXtestFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXtestFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXtest_FRQUnit = FREQUNIT.GHz;
             TXtestFreq_Unit.Header = "GHz";
@@ -3537,7 +3537,7 @@ namespace freqset
             if(IsAutoFresh == true)
             {
 
-                if (spectrum == null || spectrum.ConnetState == false)
+                if (spectrum == null || spectrum.ConnectState == false)
                 {
                     spectrum = new Spectrum(Spectrum_IP.Text.Trim(), Spectrum_Port.Text.Trim());
                 }
@@ -3550,10 +3550,10 @@ namespace freqset
                     }
                     Thread.Sleep(100);
                     spectrum.PeakerSet();
-                    TestSpecFreq.Content = spectrum.GetMaker1Freq().ToString("F6");
-                    float SpecPower =(float)spectrum.GetMaker1Powetr();
+                    TestSpecFreq.Content = spectrum.GetMarker1Freq().ToString("F6");
+                    float SpecPower =(float)spectrum.GetMarker1Power();
                     TestSpecPower.Content = SpecPower.ToString("F2");
-                    TestSpecACTPwer.Content = (SpecPower + Lossval).ToString();
+                    TestSpecACTPower.Content = (SpecPower + Lossval).ToString();
                 }
             }
         }
@@ -3948,25 +3948,25 @@ namespace freqset
                 }
             }
         }
-        private void RXtestFreqMenuItem_Click(object sender, RoutedEventArgs e)
+        private void RXtestFreqMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             RXtest_FRQUnit = FREQUNIT.Hz;
             RXtestFreq_Unit.Header = "Hz";
             RefresRXtestFreqDisplay();
         }
-        private void RXtestFreqMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void RXtestFreqMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             RXtest_FRQUnit = FREQUNIT.KHz;
             RXtestFreq_Unit.Header = "KHz";
             RefresRXtestFreqDisplay();
         }
-        private void RXtestFreqMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void RXtestFreqMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             RXtest_FRQUnit = FREQUNIT.MHz;
             RXtestFreq_Unit.Header = "MHz";
             RefresRXtestFreqDisplay();
         }
-        private void RXtestFreqMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void RXtestFreqMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             RXtest_FRQUnit = FREQUNIT.GHz;
             RXtestFreq_Unit.Header = "GHz";

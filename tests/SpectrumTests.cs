@@ -27,14 +27,14 @@ namespace freqset.Tests
             try
             {
                 Spectrum spectrum = new Spectrum("127.0.0.1", server.Port.ToString());
-                Assert.True(spectrum.ConnetState);
+                Assert.True(spectrum.ConnectState);
                 Assert.True(spectrum.SetSPAN(1000000));
                 Assert.True(spectrum.SetCenterFreq(12345678901.5));
                 Assert.True(spectrum.SetRefLevel(-10));
                 Assert.Equal(-10, spectrum.GetRefLevel());
                 Assert.True(spectrum.PeakerSet());
-                Assert.Equal(12345678901.5, spectrum.GetMaker1Freq());
-                Assert.Equal(AnalyzerServer.SignalPower, spectrum.GetMaker1Powetr());
+                Assert.Equal(12345678901.5, spectrum.GetMarker1Freq());
+                Assert.Equal(AnalyzerServer.SignalPower, spectrum.GetMarker1Power());
             }
             finally
             {
@@ -46,7 +46,7 @@ namespace freqset.Tests
         public void NobodyListeningIsNotConnected()
         {
             Spectrum spectrum = new Spectrum("127.0.0.1", FreePort().ToString());
-            Assert.False(spectrum.ConnetState);
+            Assert.False(spectrum.ConnectState);
         }
 
         [Fact]
@@ -55,16 +55,16 @@ namespace freqset.Tests
             AnalyzerServer server = new AnalyzerServer();
             server.Start(0);
             Spectrum spectrum = new Spectrum("127.0.0.1", server.Port.ToString());
-            Assert.True(spectrum.ConnetState);
+            Assert.True(spectrum.ConnectState);
             server.Stop();
 
             Assert.False(spectrum.SetSPAN(1000000));
             Assert.False(spectrum.SetCenterFreq(1e9));
             Assert.False(spectrum.SetRefLevel(10));
             Assert.False(spectrum.PeakerSet());
-            Assert.True(spectrum.GetMaker1Freq() < 0);
-            Assert.True(spectrum.GetMaker1Powetr() < -1000);
-            Assert.False(spectrum.ConnetState);
+            Assert.True(spectrum.GetMarker1Freq() < 0);
+            Assert.True(spectrum.GetMarker1Power() < -1000);
+            Assert.False(spectrum.ConnectState);
         }
         [Fact]
         public void UnparsableAnswersGiveFailureValues()
@@ -84,11 +84,11 @@ namespace freqset.Tests
             try
             {
                 Spectrum spectrum = new Spectrum("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
-                Assert.True(spectrum.ConnetState);
+                Assert.True(spectrum.ConnectState);
                 Assert.False(spectrum.SetCenterFreq(1e9));
                 Assert.False(spectrum.PeakerSet());
-                Assert.True(spectrum.GetMaker1Freq() < 0);
-                Assert.True(spectrum.GetMaker1Powetr() < -1000);
+                Assert.True(spectrum.GetMarker1Freq() < 0);
+                Assert.True(spectrum.GetMarker1Power() < -1000);
             }
             finally
             {
