@@ -7,11 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Ink;
 using System.IO;
 using System.IO.Ports;
 using System.Windows.Threading;
-using freqset;
 using System.Management;
 
 namespace freqset
@@ -54,12 +52,12 @@ namespace freqset
         [DllImport("SMInterface.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern SByte SETRXSPAN_N(StringBuilder COM, Byte Span, Byte Num);
 
-        private String DLLPath = System.Environment.CurrentDirectory.ToString();
+        private String DLLPath = System.Environment.CurrentDirectory;
         private ContextMenu contextMenu = new ContextMenu();
         private ContextMenu contextMenusp1 = new ContextMenu();
         private MenuItem menuItemcopy = new MenuItem();
         private MenuItem menuItemCut = new MenuItem();
-        private MenuItem menuItemPast = new MenuItem();
+        private MenuItem menuItemPaste = new MenuItem();
         private MenuItem menuItemStep = new MenuItem();
 
         //和此交互相关的输入框
@@ -75,12 +73,12 @@ namespace freqset
         public Window11()
         {
             InitializeComponent();
-            initcontex();
+            InitMenuContext();
             com_init();
             SpanSet.SelectionChanged += SpanSet_SelectionChanged;
         }
         //设置右键菜单
-        private void initcontex()
+        private void InitMenuContext()
         {
             Style style = this.FindResource("MenuItemControlTemplate1") as Style;
             contextMenu.Margin = new Thickness(0);
@@ -113,18 +111,18 @@ namespace freqset
             contextMenu.Items.Add(menuItemcopy);
             menuItemcopy.Click += MenuItemcopy_Click;
 
-            menuItemPast.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-            menuItemPast.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
-            menuItemPast.FontSize = 20;
-            menuItemPast.Margin = new Thickness(0);
-            menuItemPast.BorderThickness = new Thickness(0);
-            menuItemPast.Padding = new Thickness(0);
-            menuItemPast.IsCheckable = false;
+            menuItemPaste.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+            menuItemPaste.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
+            menuItemPaste.FontSize = 20;
+            menuItemPaste.Margin = new Thickness(0);
+            menuItemPaste.BorderThickness = new Thickness(0);
+            menuItemPaste.Padding = new Thickness(0);
+            menuItemPaste.IsCheckable = false;
 
-            menuItemPast.Style = style;
-            menuItemPast.Header = "粘贴    CTRL+V";
-            contextMenu.Items.Add(menuItemPast);
-            menuItemPast.Click += MenuItemPast_Click;
+            menuItemPaste.Style = style;
+            menuItemPaste.Header = "粘贴    CTRL+V";
+            contextMenu.Items.Add(menuItemPaste);
+            menuItemPaste.Click += MenuItemPaste_Click;
 
             menuItemStep.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255));
             menuItemStep.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
@@ -188,7 +186,7 @@ namespace freqset
 
             }
         }
-        private void MenuItemPast_Click(object sender, RoutedEventArgs e)
+        private void MenuItemPaste_Click(object sender, RoutedEventArgs e)
         {
 
             String strTmp = textBox.Text;
@@ -438,28 +436,28 @@ namespace freqset
             }
         }
         //设置频率单位
-        private void CHMenuItem_Click(object sender, RoutedEventArgs e)
+        private void CHMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.Hz;
             CHFrequency_Unit.Header = "Hz";
             CHRefresFreqDisplay();
         }
 
-        private void CHMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void CHMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.KHz;
             CHFrequency_Unit.Header = "KHz";
             CHRefresFreqDisplay();
 
         }
-        private void CHMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void CHMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.MHz;
             CHFrequency_Unit.Header = "MHz";
             CHRefresFreqDisplay();
 
         }
-        private void CHMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void CHMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.GHz;
             CHFrequency_Unit.Header = "GHz";
@@ -762,22 +760,22 @@ namespace freqset
         //*****
         //***** W0 SourCe控制
         //*****
-        private byte SourCedata = 0x00;
+        private byte SourceData = 0x00;
         private void Generater_Checked(object sender, RoutedEventArgs e)
         {
             if (Generater.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x01);
+                SourceData = (byte)(SourceData | 0x01);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xFE);
+                SourceData = (byte)(SourceData & 0xFE);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata,(byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData,(byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -788,17 +786,17 @@ namespace freqset
         {
             if (Mixer1.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x02);
+                SourceData = (byte)(SourceData | 0x02);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xFD);
+                SourceData = (byte)(SourceData & 0xFD);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -811,17 +809,17 @@ namespace freqset
             int err = 0;
             if (Filter.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x04);
+                SourceData = (byte)(SourceData | 0x04);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xFB);
+                SourceData = (byte)(SourceData & 0xFB);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -853,17 +851,17 @@ namespace freqset
             int err = 0;
             if (MiXer2.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x08);
+                SourceData = (byte)(SourceData | 0x08);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xF7);
+                SourceData = (byte)(SourceData & 0xF7);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -877,17 +875,17 @@ namespace freqset
             int err = 0;
             if (Receive1.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x10);
+                SourceData = (byte)(SourceData | 0x10);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xEF);
+                SourceData = (byte)(SourceData & 0xEF);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -901,17 +899,17 @@ namespace freqset
             int err = 0;
             if (Receive2.IsChecked == true)
             {
-                SourCedata = (byte)(SourCedata | 0x20);
+                SourceData = (byte)(SourceData | 0x20);
             }
             else
             {
-                SourCedata = (byte)(SourCedata & 0xDF);
+                SourceData = (byte)(SourceData & 0xDF);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -925,7 +923,7 @@ namespace freqset
             int err = 0;
             if (ALL.IsChecked == true)
             {
-                SourCedata = (byte)0xff;
+                SourceData = (byte)0xff;
                 Generater.IsChecked = true;
                 Mixer1.IsChecked = true;
                 Filter.IsChecked = true;
@@ -941,14 +939,14 @@ namespace freqset
                 MiXer2.IsChecked = false;
                 Receive1.IsChecked = false;
                 Receive2.IsChecked = false;
-                SourCedata = (byte)(SourCedata & 0x00);
+                SourceData = (byte)(SourceData & 0x00);
             }
             try
             {
                 StringBuilder Com = new StringBuilder(com_chose.SelectedItem.ToString());
                 lastindex = com_chose.SelectedIndex;
                 lastindex = com_chose.SelectedIndex;
-                ErrHandle(SourceCtr_N(Com, SourCedata, (byte)PowerModuleNum.SelectedIndex));
+                ErrHandle(SourceCtr_N(Com, SourceData, (byte)PowerModuleNum.SelectedIndex));
             }
             catch (Exception error)
             {
@@ -1792,28 +1790,28 @@ namespace freqset
             }
         }
         //设置频率单位
-        private void RXCHMenuItem_Click(object sender, RoutedEventArgs e)
+        private void RXCHMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             RXCHcurrten_FRQUnit = FREQUNIT.Hz;
             RXFrequency_Unit.Header = "Hz";
             RXCHRefresFreqDisplay();
         }
 
-        private void RXCHMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void RXCHMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             RXCHcurrten_FRQUnit = FREQUNIT.KHz;
             RXFrequency_Unit.Header = "KHz";
             RXCHRefresFreqDisplay();
 
         }
-        private void RXCHMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void RXCHMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             RXCHcurrten_FRQUnit = FREQUNIT.MHz;
             RXFrequency_Unit.Header = "MHz";
             RXCHRefresFreqDisplay();
 
         }
-        private void RXCHMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void RXCHMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             RXCHcurrten_FRQUnit = FREQUNIT.GHz;
             RXFrequency_Unit.Header = "GHz";
