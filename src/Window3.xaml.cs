@@ -46,8 +46,8 @@ namespace freqset
 
         #endregion
         TextBox textBox;//右键菜单操作的文本框
-        Thread threadx;//串口数据处理线程
-        Window4 mytes=null;
+        Thread usartthread;//串口数据处理线程
+        Window4 window4=null;
         SerialPort com = new SerialPort();
         //硬件设备信息相关
         ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from " + HardwareEnum.Win32_PnPEntity.ToString());
@@ -86,7 +86,7 @@ namespace freqset
         private int VotageATT4Step = 1;
         private int packagenumVal = 0;
 
-        Window12 sepcturm = null;//频谱仪窗口
+        Window12 spectrum = null;//频谱仪窗口
 
 
         public delegate void MYinvoke();
@@ -94,8 +94,8 @@ namespace freqset
         public Window3()
         {
             InitializeComponent();
-            mytes = new Window4();
-            mytes.Show();
+            window4 = new Window4();
+            window4.Show();
             RefresFreqDisplay();
 
         }
@@ -182,12 +182,12 @@ namespace freqset
 
         }
 
-        Thread token;
+        Thread searchhandle;
         void com_init()
         {
-            if (token != null && token.IsAlive) return;//上一次查找还没结束
-            token = new Thread(Getdeviceinfo); // 开辟一个线程查找串口设备
-            token.Start();
+            if (searchhandle != null && searchhandle.IsAlive) return;//上一次查找还没结束
+            searchhandle = new Thread(Getdeviceinfo); // 开辟一个线程查找串口设备
+            searchhandle.Start();
         }
 
 
@@ -214,7 +214,7 @@ namespace freqset
                 com.Close();
                 com_conect.Content = "连接端口";
                 com_conect.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(51, 51, 51));
-                threadx.Abort();
+                usartthread.Abort();
 
             }
             else
@@ -244,8 +244,8 @@ namespace freqset
                     com.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(Com_DataReceived);
                     com.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(Com_DataReceived);
 
-                    threadx = new System.Threading.Thread(new System.Threading.ThreadStart(usartReceiveHandle));
-                    threadx.Start();
+                    usartthread = new System.Threading.Thread(new System.Threading.ThreadStart(usartReceiveHandle));
+                    usartthread.Start();
                 }
             }
         }
@@ -262,7 +262,7 @@ namespace freqset
                 index += co;
             }
         }
-        void usardatahandle() { }
+        void usartdatahandle() { }
 
         void usartReceiveHandle()
         {
@@ -270,7 +270,7 @@ namespace freqset
             {
                 if (handleindex != index)
                 {
-                    usardatahandle();
+                    usartdatahandle();
                 }
                 Thread.Sleep(100);
             }
@@ -368,28 +368,28 @@ namespace freqset
 
         }
         //频率单位改变//hz khz mhz ghz
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_Hz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.Hz;
             Frequency_Unit.Header = "Hz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_KHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.KHz;
             Frequency_Unit.Header = "KHz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_MHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.MHz;
             Frequency_Unit.Header = "MHz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_GHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.GHz;
             Frequency_Unit.Header = "GHz";
@@ -476,7 +476,7 @@ namespace freqset
             sendbuf[2] = 0x80;
             sendbuf[3] = 1;
             checkval = 0;
-            sendbuf[4] = (byte)(FREQ_Slect.SelectedIndex);
+            sendbuf[4] = (byte)(FREQ_Select.SelectedIndex);
             checkval ^= sendbuf[4];
             checkval ^= sendbuf[3];
             checkval ^= sendbuf[2];
@@ -737,11 +737,11 @@ namespace freqset
                     }
                     else
                     {
-                        int ATTStepStepTemp = 0;
-                        ATTStepStepTemp = Convert.ToInt16(str.Trim());
-                        if (ATTStepStepTemp >= 0 && ATTStepStepTemp <= 255)
+                        int ATTStepTemp = 0;
+                        ATTStepTemp = Convert.ToInt16(str.Trim());
+                        if (ATTStepTemp >= 0 && ATTStepTemp <= 255)
                         {
-                            ATTStep = ATTStepStepTemp; break;
+                            ATTStep = ATTStepTemp; break;
                         }
                         else
                         {
@@ -768,7 +768,7 @@ namespace freqset
             }
             return -1;
         }
-        private void SET_AAT_Val(int buf)
+        private void SET_ATT_Val(int buf)
         {
             byte checkval = 0;
             sendbuf[2] = 0x90;
@@ -800,7 +800,7 @@ namespace freqset
             {
                 ATTVal = Get_ATTval() + ATTStep * (e.Delta / 120);
                 ATT.Text = ATTVal.ToString();
-                SET_AAT_Val(ATTVal);
+                SET_ATT_Val(ATTVal);
             }
         }
 
@@ -813,7 +813,7 @@ namespace freqset
                 {
                     ATTVal = ATTStep + Get_ATTval();
                     ATT.Text = ATTVal.ToString();
-                    SET_AAT_Val(ATTVal);
+                    SET_ATT_Val(ATTVal);
                 }
                 else
                 {
@@ -827,7 +827,7 @@ namespace freqset
                 {
                     ATTVal = Get_ATTval() - ATTStep;
                     ATT.Text = ATTVal.ToString();
-                    SET_AAT_Val(ATTVal);
+                    SET_ATT_Val(ATTVal);
                 }
                 else
                 {
@@ -840,7 +840,7 @@ namespace freqset
                 {
                     ATTVal = Get_ATTval();
                     ATT.Text = ATTVal.ToString();
-                    SET_AAT_Val(ATTVal);
+                    SET_ATT_Val(ATTVal);
                 }
                 else
                 {
@@ -855,7 +855,7 @@ namespace freqset
             {
                 ATTVal = Get_ATTval();
                 ATT.Text = ATTVal.ToString();
-                SET_AAT_Val(ATTVal);
+                SET_ATT_Val(ATTVal);
             }
             else
             {
@@ -1462,7 +1462,7 @@ namespace freqset
             sendbuf[2] = 0x81;
             sendbuf[3] = 1;
             byte checkval = 0;
-            sendbuf[4] = (byte)(CFREQ_Slect.SelectedIndex);
+            sendbuf[4] = (byte)(CFREQ_Select.SelectedIndex);
             checkval ^= sendbuf[4];
             checkval ^= sendbuf[3];
             checkval ^= sendbuf[2];
@@ -1477,16 +1477,16 @@ namespace freqset
             }
         }
 
-        private void CFREQ_Slect_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void CFREQ_Select_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             setrefer();
         }
-        private void setchaneel()
+        private void setchannel()
         {
             sendbuf[2] = 0x08;
             sendbuf[3] = 1;
             byte checkval = 0;
-            sendbuf[4] = (byte)(REFER_Slect.SelectedIndex);
+            sendbuf[4] = (byte)(REFER_Select.SelectedIndex);
             checkval ^= sendbuf[4];
             checkval ^= sendbuf[3];
             checkval ^= sendbuf[2];
@@ -1501,22 +1501,22 @@ namespace freqset
             }
         }
 
-        private void REFER_Slect_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void REFER_Select_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            setchaneel();
+            setchannel();
         }
 
         private void SETparameter_Click(object sender, RoutedEventArgs e)
         {
             setCenterFreq_FREQATTL();
-            setchaneel();
+            setchannel();
             setrefer();
 
         }
 
         private void ATTparameter_Click(object sender, RoutedEventArgs e)
         {
-            SET_AAT_Val(ATTVal);
+            SET_ATT_Val(ATTVal);
             SET_VotageATTVal();
 
         }
@@ -1524,15 +1524,15 @@ namespace freqset
 
         private void BinSPectrumFREQ_Click(object sender, RoutedEventArgs e)
         {
-            if (sepcturm != null)
+            if (spectrum != null)
             {
-                sepcturm.Close();
-                sepcturm = null;
+                spectrum.Close();
+                spectrum = null;
             }
             else
             {
-                sepcturm = new Window12();
-                sepcturm.Show();
+                spectrum = new Window12();
+                spectrum.Show();
             }
         }
 
