@@ -100,7 +100,7 @@ namespace freqset
                 com_chose.SelectedIndex = 0;
             }
 
-            initcontex();
+            InitMenuContext();
              busy = new CircleLoading(Loading);
             busy.StopDecorator();
         }
@@ -160,7 +160,7 @@ namespace freqset
                 if (nm != null)
                 {
                     var name = nm.ToString();
-                    if (nm.ToString().Contains("USB Serial Port"))
+                    if (name.Contains("USB Serial Port"))
                     {
                         commboxbuffer.Add(name);
                     }
@@ -329,13 +329,13 @@ namespace freqset
         ContextMenu contextMenusp1 = new ContextMenu();
         MenuItem menuItemcopy = new MenuItem();
         MenuItem menuItemCut = new MenuItem();
-        MenuItem menuItemPast = new MenuItem();
+        MenuItem menuItemPaste = new MenuItem();
         MenuItem menuItemStep = new MenuItem();
         /// <summary>
         /// 上下文初始化
         /// </summary>
 
-        void initcontex()
+        void InitMenuContext()
         {
             Style s = this.FindResource("MenuItemControlTemplate1") as Style;
             contextMenu.Margin = new Thickness(0);
@@ -365,17 +365,17 @@ namespace freqset
             menuItemcopy.Header = "Copy     CTRL+C";
             contextMenu.Items.Add(menuItemcopy);
             menuItemcopy.Click += MenuItemcopy_Click;
-            menuItemPast.Foreground = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
-            menuItemPast.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
-            menuItemPast.FontSize = 20;
-            menuItemPast.Margin = new Thickness(0);
-            menuItemPast.BorderThickness = new Thickness(0);
-            menuItemPast.Padding = new Thickness(0);
-            menuItemPast.IsCheckable = false;
-            menuItemPast.Style = s;
-            menuItemPast.Header = "Paste    CTRL+V";
-            contextMenu.Items.Add(menuItemPast);
-            menuItemPast.Click += MenuItemPast_Click;
+            menuItemPaste.Foreground = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
+            menuItemPaste.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
+            menuItemPaste.FontSize = 20;
+            menuItemPaste.Margin = new Thickness(0);
+            menuItemPaste.BorderThickness = new Thickness(0);
+            menuItemPaste.Padding = new Thickness(0);
+            menuItemPaste.IsCheckable = false;
+            menuItemPaste.Style = s;
+            menuItemPaste.Header = "Paste    CTRL+V";
+            contextMenu.Items.Add(menuItemPaste);
+            menuItemPaste.Click += MenuItemPaste_Click;
             menuItemStep.Foreground = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
             menuItemStep.Background = new SolidColorBrush(Color.FromRgb(51, 51, 51));
             menuItemStep.FontSize = 20;
@@ -431,7 +431,7 @@ namespace freqset
 
 
         }
-        private void MenuItemPast_Click(object sender, RoutedEventArgs e)
+        private void MenuItemPaste_Click(object sender, RoutedEventArgs e)
         {
             string str = textBox.Text;
             int i = this.textBox.SelectionStart;
@@ -493,26 +493,26 @@ namespace freqset
 
         private void MenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            MenuItem_Click(sender, e);//同时刷新单位和显示
+            Frequency_Unit_Hz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            MenuItem_Click_1(sender, e);//同时刷新单位和显示
+            Frequency_Unit_KHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            MenuItem_Click_2(sender, e);//同时刷新单位和显示
+            Frequency_Unit_MHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void MenuItem_Click_7(object sender, RoutedEventArgs e)
         {
 
-            MenuItem_Click_3(sender, e);//同时刷新单位和显示
+            Frequency_Unit_GHz_Click(sender, e);//同时刷新单位和显示
 
         }
         private void setfrequencystep()
@@ -583,28 +583,28 @@ namespace freqset
                 MessageBox.Show("Please try again", "Errol");
             }
         }
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_Hz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.Hz;
             Frequency_Unit.Header = "Hz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_KHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.KHz;
             Frequency_Unit.Header = "KHz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_MHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.MHz;
             Frequency_Unit.Header = "MHz";
             RefresFreqDisplay();
         }
 
-        private void MenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void Frequency_Unit_GHz_Click(object sender, RoutedEventArgs e)
         {
             currten_FRQUnit = FREQUNIT.GHz;
             Frequency_Unit.Header = "GHz";
@@ -801,19 +801,19 @@ namespace freqset
 
         private void CHMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            CHMenuItem_Click(sender, e);//同时刷新单位和显示
+            CHMenuItem_Hz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void CHMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            CHMenuItem_Click_1(sender, e);//同时刷新单位和显示
+            CHMenuItem_KHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void CHMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            CHMenuItem_Click_2(sender, e);//同时刷新单位和显示
+            CHMenuItem_MHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -821,7 +821,7 @@ namespace freqset
         {
 
 
-            CHMenuItem_Click_3(sender, e);//同时刷新单位和显示
+            CHMenuItem_GHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -894,28 +894,28 @@ namespace freqset
             }
         }
 
-        private void CHMenuItem_Click(object sender, RoutedEventArgs e)
+        private void CHMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.Hz;
             CHFrequency_Unit.Header = "Hz";
             CHRefresFreqDisplay();
         }
 
-        private void CHMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void CHMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.KHz;
             CHFrequency_Unit.Header = "KHz";
             CHRefresFreqDisplay();
         }
 
-        private void CHMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void CHMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.MHz;
             CHFrequency_Unit.Header = "MHz";
             CHRefresFreqDisplay();
         }
 
-        private void CHMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void CHMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             CHcurrten_FRQUnit = FREQUNIT.GHz;
             CHFrequency_Unit.Header = "GHz";
@@ -1240,21 +1240,21 @@ namespace freqset
         private void TXMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.Hz;
-            TXMenuItem_Click(sender, e);//同时刷新单位和显示
+            TXMenuItem_Hz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.KHz;
-            TXMenuItem_Click_1(sender, e);//同时刷新单位和显示
+            TXMenuItem_KHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQStepUnit = FREQUNIT.MHz;
-            TXMenuItem_Click_2(sender, e);//同时刷新单位和显示
+            TXMenuItem_MHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1262,7 +1262,7 @@ namespace freqset
         {
 
             TXcurrten_FRQStepUnit = FREQUNIT.GHz;
-            TXMenuItem_Click_3(sender, e);//同时刷新单位和显示
+            TXMenuItem_GHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1334,28 +1334,28 @@ namespace freqset
                 MessageBox.Show("数据错误请重新输入", "错误");
             }
         }
-        private void TXMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQUnit = FREQUNIT.Hz;
             TXFrequency_Unit.Header = "Hz";
             TXRefresFreqDisplay();
         }
 
-        private void TXMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQUnit = FREQUNIT.KHz;
             TXFrequency_Unit.Header = "KHz";
             TXRefresFreqDisplay();
         }
 
-        private void TXMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQUnit = FREQUNIT.MHz;
             TXFrequency_Unit.Header = "MHz";
             TXRefresFreqDisplay();
         }
 
-        private void TXMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXcurrten_FRQUnit = FREQUNIT.GHz;
             TXFrequency_Unit.Header = "GHz";
@@ -1547,19 +1547,19 @@ namespace freqset
 
         private void TXCHMenuItem_Click_4(object sender, RoutedEventArgs e)
         {
-            TXCHMenuItem_Click(sender, e);//同时刷新单位和显示
+            TXCHMenuItem_Hz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXCHMenuItem_Click_5(object sender, RoutedEventArgs e)
         {
-            TXCHMenuItem_Click_1(sender, e);//同时刷新单位和显示
+            TXCHMenuItem_KHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
         private void TXCHMenuItem_Click_6(object sender, RoutedEventArgs e)
         {
-            TXCHMenuItem_Click_2(sender, e);//同时刷新单位和显示
+            TXCHMenuItem_MHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1567,7 +1567,7 @@ namespace freqset
         {
 
 
-            TXCHMenuItem_Click_3(sender, e);//同时刷新单位和显示
+            TXCHMenuItem_GHz_Click(sender, e);//同时刷新单位和显示
 
         }
 
@@ -1640,28 +1640,28 @@ namespace freqset
             }
         }
 
-        private void TXCHMenuItem_Click(object sender, RoutedEventArgs e)
+        private void TXCHMenuItem_Hz_Click(object sender, RoutedEventArgs e)
         {
             TXCHcurrten_FRQUnit = FREQUNIT.Hz;
             TXCHFrequency_Unit.Header = "Hz";
             TXCHRefresFreqDisplay();
         }
 
-        private void TXCHMenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void TXCHMenuItem_KHz_Click(object sender, RoutedEventArgs e)
         {
             TXCHcurrten_FRQUnit = FREQUNIT.KHz;
             TXCHFrequency_Unit.Header = "KHz";
             TXCHRefresFreqDisplay();
         }
 
-        private void TXCHMenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void TXCHMenuItem_MHz_Click(object sender, RoutedEventArgs e)
         {
             TXCHcurrten_FRQUnit = FREQUNIT.MHz;
             TXCHFrequency_Unit.Header = "MHz";
             TXCHRefresFreqDisplay();
         }
 
-        private void TXCHMenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void TXCHMenuItem_GHz_Click(object sender, RoutedEventArgs e)
         {
             TXCHcurrten_FRQUnit = FREQUNIT.GHz;
             TXCHFrequency_Unit.Header = "GHz";
@@ -1977,12 +1977,12 @@ namespace freqset
         #endregion
         #endregion
 
-        private void SourceCtr(byte Soucedata)
+        private void SourceCtr(byte SWData)
         {
             byte checksum = 0;
             sendbuf[2] = (int)0x02;
             sendbuf[3] = 0x01;
-            sendbuf[4] = Soucedata;
+            sendbuf[4] = SWData;
             checksum ^= sendbuf[4];
             checksum ^= sendbuf[3];
             checksum ^= sendbuf[2];
@@ -2176,7 +2176,7 @@ namespace freqset
         {
             private int _elementCount;
             private System.Windows.Threading.DispatcherTimer _animationTimer;
-            private double _radious = 10;
+            private double _radius = 10;
             private int _currentElementIndex = 0;
             private int _opacityCount;
             private double _opacityInterval;
@@ -2217,8 +2217,8 @@ namespace freqset
                     {
                         rect.Opacity = _minOpacity;
                     }
-                    rect.SetValue(Canvas.LeftProperty, Left + _radious * Math.Cos((360 / _elementCount * i) * Math.PI / 180));
-                    rect.SetValue(Canvas.TopProperty, (Top - 2.5) - _radious * Math.Sin((360 / _elementCount * i) * Math.PI / 180));
+                    rect.SetValue(Canvas.LeftProperty, Left + _radius * Math.Cos((360 / _elementCount * i) * Math.PI / 180));
+                    rect.SetValue(Canvas.TopProperty, (Top - 2.5) - _radius * Math.Sin((360 / _elementCount * i) * Math.PI / 180));
                     rect.RenderTransform = new System.Windows.Media.RotateTransform(360 - 360 / _elementCount * i, 0, 2.5);
                     canvas.Children.Add(rect);
                     _elements[i] = rect;
