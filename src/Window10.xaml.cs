@@ -26,7 +26,7 @@ namespace freqset
 
         int SendIndex = 0;
         int ReceIndex = 1;
-        int Senbytes = 0;
+        int Sendbytes = 0;
         int Rxbytes = 0;
         int timeout = 0;
         private Thread thread;
@@ -38,11 +38,11 @@ namespace freqset
                 ReceIndex = com.ReadByte();
                 Rxbytes++;
             }
-            Invoke invoke = new Invoke(ShowInfo2);
+            Invoke invoke = new Invoke(ShowRxInfo);
             this.Dispatcher.BeginInvoke(invoke);//异步刷新，关闭串口时不互相等待
         }
 
-        private void ShowInfo2()
+        private void ShowRxInfo()
         {
             RXpackagenum.Text = Rxbytes.ToString();
         }
@@ -91,7 +91,7 @@ namespace freqset
                 {
                     com.PortName = com_chose.SelectedItem.ToString();
                     com.StopBits = StopBits.One;
-                    com.BaudRate = int.Parse("115200");
+                    com.BaudRate = 115200;
                     com.Parity = Parity.None;
                     com.DataBits = 8;
                     com.Open();
@@ -128,47 +128,47 @@ namespace freqset
         }
         public delegate void Invoke();//声明用于跨线程执行函数的委托
                                       //显示进度信息
-        private void ShowInfo()
+        private void ShowTxInfo()
         {
-            TXpackagenum.Text = Senbytes.ToString();
+            TXpackagenum.Text = Sendbytes.ToString();
         }
-        private void SenData(byte[] SendBuff, byte Index)
+        private void SendData(byte[] SendBuff, byte Index)
         {
-            byte chrk = 0;
+            byte checksum = 0;
             byte[] Sdata = new byte[1 + 1 + 1 + 1024 + 1];
             Sdata[0] = 0xAA;
-            chrk = (byte)(chrk ^ Sdata[0]);
+            checksum = (byte)(checksum ^ Sdata[0]);
 
             Sdata[1] = 0x55;
-            chrk = (byte)(chrk ^ Sdata[1]);
+            checksum = (byte)(checksum ^ Sdata[1]);
 
             Sdata[2] = Index;
-            chrk = (byte)(chrk ^ Sdata[2]);
+            checksum = (byte)(checksum ^ Sdata[2]);
             for (int i = 0; i < 1024; i++)
             {
                 Sdata[3 + i] = SendBuff[i];
-                chrk = (byte)(chrk ^ SendBuff[i]);
+                checksum = (byte)(checksum ^ SendBuff[i]);
             }
-            Sdata[1027] = chrk;
+            Sdata[1027] = checksum;
             com.Write(Sdata, 0, 1028);
         }
         private void SendThread()
         {
             int FileLen = 1024;
             byte[] SendBuff = new byte[1024];
-            FileStream F = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-            BinaryReader d = new BinaryReader(F);
+            FileStream file = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+            BinaryReader reader = new BinaryReader(file);
             try
             {
                 while (FileLen == 1024)
                 {
-                    FileLen = d.Read(SendBuff, 0, 1024);
+                    FileLen = reader.Read(SendBuff, 0, 1024);
                     if (FileLen == 0) break;//文件已读完
                     Array.Clear(SendBuff, FileLen, 1024 - FileLen);//最后一包补0，不带上一包数据
                     if (SendIndex == 128) SendIndex = 0;
-                    Senbytes += 1;
-                    SenData(SendBuff, (byte)SendIndex);
-                    Invoke invoke = new Invoke(ShowInfo);
+                    Sendbytes += 1;
+                    SendData(SendBuff, (byte)SendIndex);
+                    Invoke invoke = new Invoke(ShowTxInfo);
                     this.Dispatcher.Invoke(invoke);
                     Thread.Sleep(100);//等待一次数据量
                     SendIndex++;
@@ -180,7 +180,7 @@ namespace freqset
             }
             finally
             {
-                d.Close();//写串口失败或停止时也关闭文件
+                reader.Close();//写串口失败或停止时也关闭文件
             }
         }
         private void WriteFile_Click(object sender, RoutedEventArgs e)
