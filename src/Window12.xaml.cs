@@ -102,12 +102,12 @@ namespace freqset
         TextBox textBox; 
         SerialPort com = new SerialPort();
         Int32 lastindex = 0;
-        public delegate void Invoke_S(string Paremeter);
+        public delegate void Invoke_S(string Parameter);
         public delegate void Invoke();
-        public delegate void Invoke_D(double Paremeter);
-        public delegate void Invoke_B(byte Paremeter);
+        public delegate void Invoke_D(double Parameter);
+        public delegate void Invoke_B(byte Parameter);
         private Window13 TXoutInfoWindow;
-        Invoke ParemeterFresh;
+        Invoke ParameterFresh;
         String FilePath=null;
         byte SourceData = 0;
         public Window12()
